@@ -1,0 +1,12 @@
+namespace DravoTec.WinForms.CategBar
+{
+	/// <summary>
+	/// Visual style choices for the category bar.
+	/// </summary>
+	public enum CategoryBarStyle
+	{
+		Standard,
+		WinXP,
+		Round
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace DravoTec.WinForms.CategBar
+{
+	[System.Flags]
+	internal enum CategoryPartMask
+	{
+		Icon		= 0x0001,
+		Label		= 0x0002,
+		Badge		= 0x0004,
+		Arrow		= 0x0008,
+		/// <summary>
+		/// AllParts covers Icon, Label, Badge and Arrow, but not Border, Padding or Tooltip.
+		/// </summary>
+		AllParts	= 0x000F,
+		Border		= 0x0010,
+		Padding		= 0x0020,
+		Tooltip		= 0x0040
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace DravoTec.WinForms.CategBar
+{
+	/// <summary>
+	/// Bits may be combined to apply several effects at once.
+	/// </summary>
+	[System.Flags]
+	internal enum CategoryVisualEffects
+	{
+		Plain		= 0x0001,
+		Outlined	= 0x0002,
+		Shadowed	= 0x0004,
+		Underlined	= 0x0008,
+		Rounded		= 0x0010,
+		Gradient	= 0x0020,
+		Bordered	= 0x0040,
+		Glowing		= 0x0080,
+		Animated	= 0x0100
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Drawing;
+
+namespace DravoTec.WinForms.CategBar
+{
+	/// <summary>
+	/// Implementations own image resources and are released by Dispose.
+	/// </summary>
+	internal interface ICategoryImageSource : IDisposable
+	{
+		Bitmap LoadImage (string name);
+		int GetCount ();
+		string GetLabel ();
+		bool HasLabel (string label);
+		void Reset ();
+	}
+}
