@@ -581,13 +581,13 @@ namespace DravoTec.WinForms.CategBar
 			// control when it was detached from its parent.
 			if ((state & CategoryStates.Active) != 0) {
 				if (control == null) {
-					control = CreateControl(categoryBar.Control);
+					control = CreateControl((Control)categoryBar.Control);
 					// A new control takes the bar's inside colour; a reused control keeps whatever
 					// colour it already has.
 					control.BackColor = categoryBar.Colors.Inside;
 				}
 				else if (control.Parent == null) {
-					Control ctrlParent = categoryBar.Control;
+					Control ctrlParent = (Control)categoryBar.Control;
 					// When the bar has no control, a detached control stays without a parent but
 					// is still made visible.
 					if (ctrlParent != null)

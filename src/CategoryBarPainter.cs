@@ -6,12 +6,10 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Security.Permissions;
-using DravoTec.WinForms.Runtime;
 using DravoTec.WinForms;
 using DravoTec.WinForms.Internal;
 using DravoTec.WinForms.CategBar;
 using DravoTec.WinForms.CategBar.Internal;
-using DravoTec.WinForms.Resources;
 
 namespace DravoTec.WinForms.CategBar
 {
@@ -114,7 +112,7 @@ namespace DravoTec.WinForms.CategBar
 			savedColors = categoryBar.Colors.Clone();
 			categoryBar.BorderGap = borderGap;
 			categoryBar.ButtonGap = buttonGap;
-			categoryBar.state &= ~(CategoryBarFlags)0x110;
+			categoryBar.state &= ~(CategoryBar.CategoryBarFlags)0x110;
 		}
 
 		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx g, Rectangle cc, Size barSize, ColorButton colors)

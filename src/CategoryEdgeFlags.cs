@@ -16,6 +16,11 @@ namespace DravoTec.WinForms.CategBar
 		LeftTop		= Left | Top,
 		RightBottom	= Right | Bottom,
 		LeftRight	= Left | Right,
-		TopBottom	= Top | Bottom
+		TopBottom	= Top | Bottom,
+		Left2		= Left,
+		Top2		= Top,
+		Right2		= Right,
+		Bottom2		= Bottom,
+		Fill		= LeftTop
 	}
 }

@@ -94,7 +94,7 @@ namespace DravoTec.WinForms.CategBar
         // Clearing the small image also turns off small-image painting, so rows do not try to draw
         // a missing icon.
         if (this.imageSmall == null)
-          this.paint.paintFlags &= ~CategoryPaint.PaintFlags.ImgSmall;
+          this.paint.stateFlags &= ~CategoryPaint.Flags.ImgSmall;
       }
     }
 

@@ -15,6 +15,14 @@ namespace DravoTec.WinForms.CategBar
 		AllParts	= 0x000F,
 		Border		= 0x0010,
 		Padding		= 0x0020,
-		Tooltip		= 0x0040
+		Tooltip		= 0x0040,
+		// The edge lines and the fill of a button face
+		Top2		= Icon,
+		Left2		= Label,
+		Right2		= Badge,
+		Bottom2		= Arrow,
+		Pressed		= AllParts,
+		Selected2	= Padding,
+		Active2		= 0x0080
 	}
 }

@@ -16,6 +16,13 @@ namespace DravoTec.WinForms.CategBar
 		Gradient	= 0x0020,
 		Bordered	= 0x0040,
 		Glowing		= 0x0080,
-		Animated	= 0x0100
+		Animated	= 0x0100,
+		// Set when the user chose the colour, so painters and ambient updates keep it
+		ActiveFace2	= 0x0200,
+		Dark2		= 0x0400,
+		Light2		= 0x0800,
+		Text2		= 0x1000,
+		ActiveText2	= 0x2000,
+		Inside2		= Glowing
 	}
 }

@@ -86,7 +86,8 @@ namespace DravoTec.WinForms.CategBar.Internal
 	}
 
 	/// <summary>
-	/// Notification of ambient color changes
+	/// Notification of ambient color changes; lets a painter follow ambient display colors
+	/// without losing the bar's own colors.
 	/// </summary>
 	public interface IAmbientNotification
 	{
@@ -127,7 +128,8 @@ namespace DravoTec.WinForms.CategBar.Internal
 		Child	= 0,
 		Bottom,
 		ChildToBorder,
-		Scroll				// scroll button area
+		Scroll,				// scroll button area
+		Content
 	}
 
 	[System.Flags]
@@ -150,6 +152,10 @@ namespace DravoTec.WinForms.CategBar.Internal
 		PrevActive	= 0x0008
 	}
 
+	/// <summary>
+	/// Contract a category bar uses to size and draw its buttons, separators and outer frame, and
+	/// to put its own state back when the painter is replaced.
+	/// </summary>
 	public interface ICategoryBarPainter : IDisposable
 	{
 		Rectangle PaintExternal (CWI.IGraphicsEx gx, Rectangle r, Size sizeBtn, ColorButton clrButton);
@@ -168,6 +174,10 @@ namespace DravoTec.WinForms.CategBar.Internal
 		Size SeparatorSize { get; }
 		Color SeparatorColor (ColorButton clrButton);
 
+		/// <summary>
+		/// Called when this painter stops being used, so the bar's colors and border can return to
+		/// what they were before.
+		/// </summary>
 		void RestoreCategoryBar ();
 	}
 

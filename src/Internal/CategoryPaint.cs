@@ -432,7 +432,9 @@ namespace DravoTec.WinForms.CategBar.Internal
 
 			EraseText	= 0x0010,
 			HiliteOn	= 0x0020,
-			HiliteOff	= 0x0040
+			HiliteOff	= 0x0040,
+			Dirty		= 0x0080,
+			HasMultiHeight	= 0x0100
 		}
 
 		internal static StringFormat stringFormat = new StringFormat();

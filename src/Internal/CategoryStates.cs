@@ -13,6 +13,7 @@ namespace DravoTec.WinForms.CategBar.Internal
 	[System.Flags]
 	public enum CategoryStates
 	{
+		None		= 0x0000,
 		/// <summary>
 		/// Bits may be combined, for example Active with Added.
 		/// </summary>
