@@ -280,6 +280,7 @@ namespace DravoTec.WinForms.CategBar
 			set
 			{
 				bigImage = value;
+				state &= ~CategoryBarFlags.OwnsBigImage;
 				if (uiPaintBig != null)
 					uiPaintBig.SetImage(bigImage, 32, 32);
 			}
@@ -295,6 +296,7 @@ namespace DravoTec.WinForms.CategBar
 			set
 			{
 				smallImage = value;
+				state &= ~CategoryBarFlags.OwnsSmallImage;
 				if (uiPaintSmall != null)
 					uiPaintSmall.SetImage(smallImage, 16, 16);
 			}
@@ -854,6 +856,7 @@ namespace DravoTec.WinForms.CategBar
 						bmp = new Bitmap(GetType(), "Icons.Small.bmp");
 						bmp.MakeTransparent(bmp.GetPixel(0, 0));
 						this.smallImage = bmp;
+						state |= CategoryBarFlags.OwnsSmallImage;
 					}
 					uiPaintSmall = new PaintXP();
 					uiPaintSmall.SetImage(smallImage, 16, 16);
@@ -872,6 +875,7 @@ namespace DravoTec.WinForms.CategBar
 						bmp = new Bitmap(GetType(), "Icons.Big.bmp");
 						bmp.MakeTransparent(bmp.GetPixel(0, 0));
 						this.bigImage = bmp;
+						state |= CategoryBarFlags.OwnsBigImage;
 					}
 					uiPaintBig = new PaintXP();
 					uiPaintBig.SetImage(bigImage, 32, 32);

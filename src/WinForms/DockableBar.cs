@@ -161,10 +161,17 @@ namespace DravoTec.WinForms.Internal
 			return OnBarEvent(barEvent, objParam);
 		}
 
+		/// <summary>
+		/// The container lays the bars out again before it paints next, so a setting may change
+		/// while the bar is in the middle of a change of its own.
+		/// </summary>
 		private void Relayout()
 		{
 			if (container != null)
-				container.LayoutBars();
+			{
+				container.layoutPending = true;
+				container.Invalidate();
+			}
 		}
 
 		public DockArea Dock

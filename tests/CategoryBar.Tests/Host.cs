@@ -47,6 +47,35 @@ namespace CategoryBar.Tests
 		}
 
 		/// <summary>
+		/// A grouped category holding a list of count items.
+		/// </summary>
+		public static CategoryList AddList(DravoTec.WinForms.CategBar.CategoryBar bar, string text, int count, int group = 0)
+		{
+			Category cat = bar.Categories.Add();
+			cat.Text = text;
+			cat.Group = group;
+			var list = new CategoryList(cat);
+			for (int i = 0; i < count; ++i)
+				list.Items.Add().Text = text + " " + i;
+			cat.Client = list;
+			return list;
+		}
+
+		/// <summary>
+		/// The colour on screen at a point of the container, after pending paints.
+		/// </summary>
+		public Color ScreenPixel(int x, int y)
+		{
+			Pump();
+			using (var bmp = new Bitmap(1, 1))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+					g.CopyFromScreen(PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
+				return bmp.GetPixel(0, 0);
+			}
+		}
+
+		/// <summary>
 		/// What the container paints, as a bitmap.
 		/// </summary>
 		public Bitmap Snapshot()
@@ -59,7 +88,6 @@ namespace CategoryBar.Tests
 
 		void IDisposable.Dispose()
 		{
-			((IDisposable)Bar).Dispose();
 			Form.Dispose();
 		}
 	}

@@ -2,34 +2,53 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DravoTec.WinForms.CategBar;
+using DravoTec.WinForms.Internal;
 using Xunit;
 
 namespace CategoryBar.Tests
 {
+	/// <summary>
+	/// Job 1: hosting, and job 11: Dispose.
+	/// </summary>
 	public class HostTests
 	{
 		[Fact]
-		public void BarDocksLeftAtItsBestWidthAndPaints()
+		public void BarDocksLeftAtItsBestWidthLaysOutAndPaints()
 		{
 			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
 			for (int i = 0; i < 3; ++i)
-			{
-				Category cat = bar.Categories.Add();
-				cat.Text = "Category " + i;
-				var list = new CategoryList(cat);
-				list.Items.Add().Text = "Item " + i;
-				cat.Client = list;
-			}
+				Host.AddList(bar, "Category " + i, 2);
+			bar.CalcMinSize += (s, e) => e.X = 150;
 			using (var host = new Host(bar))
 			{
 				Rectangle r = bar.PaintRectangle;
-				Assert.Equal(0, r.X);
-				Assert.True(r.Width >= 40 && r.Width < 400, r.ToString());
-				Assert.Equal(400, r.Height);
+				// The CalcMinSize answer plus the WinXP gaps 8 and 8, plus 8
+				Assert.Equal(new Rectangle(0, 0, 150 + 24, 400), r);
 				Assert.True(bar.Categories[0].Active);
+				Assert.False(bar.Categories[1].Active);
 				Assert.Equal(0, bar.SelectedIndex);
 				using (Bitmap bmp = host.Snapshot())
-					Assert.NotEqual(bmp.GetPixel(r.Width / 2, 60), bmp.GetPixel(r.Width / 2, 395));
+					Assert.NotEqual(bmp.GetPixel(r.Width / 2, bar.Categories[0].Index + 20), bmp.GetPixel(r.Width / 2, 395));
+			}
+		}
+
+		[Fact]
+		public void DisposeFreesFontsOwnImagesAndNotTheCallersImages()
+		{
+			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
+			Host.AddList(bar, "A", 2);
+			var own = new Bitmap(64, 16);
+			using (var host = new Host(bar))
+			{
+				Image defaultBig = bar.ImageBig;
+				Assert.NotNull(defaultBig);
+				bar.ImageSmall = own;
+				Font font = bar.Font, title = bar.TitleFont;
+				((IDisposable)bar).Dispose();
+				Assert.Throws<ArgumentException>(() => font.ToHfont());
+				Assert.Throws<ArgumentException>(() => title.ToHfont());
+				Assert.Throws<ArgumentException>(() => defaultBig.Width);
+				Assert.Equal(64, own.Width);
 			}
 		}
 	}
