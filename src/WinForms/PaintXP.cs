@@ -67,26 +67,27 @@ namespace DravoTec.WinForms.Internal
 		}
 
 		/// <summary>
-		/// Paints the background or highlight of rect, then cell index (none for -1) centred in it.
+		/// Paints the background of rect, cell index (none for -1) centred in it, then the highlight.
 		/// </summary>
 		public void PaintImage(IGraphicsEx gx, int index, HiliteFlags hilite, CommandStates states, ref Rectangle rect, ref CommandPaint commandPaint)
 		{
 			if ((hilite & HiliteFlags.Image) != 0 && commandPaint.brushBack != null)
 				gx.FillRectangle(commandPaint.brushBack, rect);
-			if ((hilite & HiliteFlags.Hilite) != 0 || (states & CommandStates.Selected) != 0)
+			if (index != -1 && image != null)
 			{
-				Color hi = SystemColors.Highlight;
-				Brush brush = new SolidBrush(Color.FromArgb((states & CommandStates.Selected) != 0 ? 112 : 56, hi));
-				Pen pen = new Pen(hi);
-				gx.FillRectangle(brush, rect);
-				gx.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
-				pen.Dispose();
-				brush.Dispose();
+				Rectangle dest = new Rectangle(rect.X + (rect.Width - cell.Width) / 2, rect.Y + (rect.Height - cell.Height) / 2, cell.Width, cell.Height);
+				gx.Graphics.DrawImage(image, dest, index * cell.Width, 0, cell.Width, cell.Height, GraphicsUnit.Pixel);
 			}
-			if (index == -1 || image == null)
+			if ((hilite & HiliteFlags.Hilite) == 0 && (states & CommandStates.Selected) == 0)
 				return;
-			Rectangle dest = new Rectangle(rect.X + (rect.Width - cell.Width) / 2, rect.Y + (rect.Height - cell.Height) / 2, cell.Width, cell.Height);
-			gx.Graphics.DrawImage(image, dest, index * cell.Width, 0, cell.Width, cell.Height, GraphicsUnit.Pixel);
+			// The hot and selected looks lie over the cell
+			Color hi = SystemColors.Highlight;
+			Brush brush = new SolidBrush(Color.FromArgb((states & CommandStates.Selected) != 0 ? 112 : 56, hi));
+			Pen pen = new Pen(hi);
+			gx.FillRectangle(brush, rect);
+			gx.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+			pen.Dispose();
+			brush.Dispose();
 		}
 	}
 }
