@@ -549,6 +549,7 @@ namespace DravoTec.WinForms.CategBar
     void IScrollBarContainer.UpdateScrollPosition(EmbeddedScrollBar scrollBar)
     {
       this.scrollPosition = scrollBar.Position;
+      ((DravoTec.WinForms.CategBar.CategoryBar) this.categoryBar).RaiseScroll(this.ownerCategory, this.scrollPosition);
       this.categoryBar.InvalidateRect(this.paint.itemRect);
     }
 

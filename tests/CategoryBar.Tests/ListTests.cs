@@ -88,11 +88,18 @@ namespace CategoryBar.Tests
 		}
 
 		[Fact]
-		public void ScrollBarDragMovesTheFirstRowWithinItsRangeAndCancelPutsItBack()
+		public void ScrollBarDragMovesTheFirstRowWithinItsRangeRaisesScrollAndCancelPutsItBack()
 		{
 			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
 			CategoryList list = Host.AddList(bar, "L", 40);
 			list.Mode = CategoryListMode.ListView;
+			var scrolls = new List<int>();
+			bar.Scroll += (s, e) =>
+			{
+				Assert.Same(list.Category, e.Category);
+				Assert.Equal(CategoryEvent.CategoryScrolled, e.CategoryEvent);
+				scrolls.Add(e.X);
+			};
 			using (var host = new Host(bar))
 			{
 				Rectangle r = list.paint.itemRect;
@@ -102,11 +109,15 @@ namespace CategoryBar.Tests
 				host.MoveTo(x, y);
 				host.Down(x, y);
 				host.MoveTo(x, y + 30);
-				Assert.True(list.ScrollPosition > 0);
+				int first = list.ScrollPosition;
+				Assert.True(first > 0);
 				host.MoveTo(x, y + 1000);
+				host.MoveTo(x, y + 1001);
 				Assert.Equal(max, list.ScrollPosition);
 				host.Up(x, y + 1000);
 				Assert.Equal(max, list.ScrollPosition);
+				// Once per change, with the new first visible row
+				Assert.Equal(new[] { first, max }, scrolls.ToArray());
 				// The first row painted is the first visible one
 				Point p = TextPoint(list, max);
 				int events = 0;
