@@ -539,8 +539,13 @@ namespace DravoTec.WinForms.CategBar
 					y -= sourceHeight;
 
 				Rectangle cc = new Rectangle(x, y, width, height);
-				// The tinted mask goes first, then the untinted border bitmap is laid over it.
+				// The tinted mask goes first, then the untinted border bitmap is laid over it. The
+				// clip keeps the tiled mask inside cc, where Mono's GDI+ tiles it beyond.
+				Region clip = gr.Clip;
+				gr.SetClip(cc, CombineMode.Intersect);
 				gr.DrawImage(this.owner.maskImage, cc, source.X, source.Y, sourceWidth, sourceHeight, GraphicsUnit.Pixel, attributes);
+				gr.Clip = clip;
+				clip.Dispose();
 				gr.DrawImage(this.owner.borderImage, cc, source.X, source.Y, sourceWidth, sourceHeight, GraphicsUnit.Pixel);
 				return new Size(sourceWidth, sourceHeight);
 			}

@@ -82,7 +82,10 @@ namespace CategoryBar.Tests
 		{
 			Bitmap bmp = new Bitmap(ClientSize.Width, ClientSize.Height);
 			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				g.Clear(BackColor);
 				OnPaint(new PaintEventArgs(g, ClientRectangle));
+			}
 			return bmp;
 		}
 

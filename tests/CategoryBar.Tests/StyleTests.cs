@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using DravoTec.WinForms.CategBar;
@@ -50,6 +51,55 @@ namespace CategoryBar.Tests
 				bar.Style = CategoryBarStyle.WinXP;
 				Assert.Equal(DockBorder.None, bar.Border);
 				Assert.True(bar.TitleFont.Bold);
+			}
+		}
+
+		static Color[] AllColors(ColorButton c)
+		{
+			return new[] { c.faceColor, c.activeFaceColor, c.darkColor, c.darkerColor, c.lightColor, c.lighterColor, c.textColor, c.activeTextColor, c.insideColor };
+		}
+
+		[Fact]
+		public void RoundPaintsBitmapSegmentsAndWinXPPutsBackGapsAndColours()
+		{
+			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
+			Host.AddList(bar, "A", 1);
+			Host.AddList(bar, "B", 1);
+			var events = new List<CategoryEvent>();
+			bar.Click += (s, e) => events.Add(e.CategoryEvent);
+			using (var host = new Host(bar))
+			{
+				bar.Colors.Face = Color.Red;
+				Color[] xpColors = AllColors(bar.Colors);
+				Rectangle xpGaps = bar.BorderGaps;
+				Size xpButtonGap = bar.ButtonGap;
+
+				bar.Style = CategoryBarStyle.Round;
+				Host.Pump();
+				// The gaps and header height come from Res.Round's Border.txt
+				Assert.Equal(new Rectangle(4, 4, 4, 4), bar.BorderGaps);
+				Assert.Equal(new Size(2, 3), bar.ButtonGap);
+				int fontHeight;
+				using (IGraphicsEx gx = bar.CreateGraphics())
+					fontHeight = (int)bar.Font.GetHeight(gx.Graphics);
+				Assert.Equal(Math.Max(fontHeight + 8, 20), bar.itemHeight);
+				Category a = bar.Categories[0], b = bar.Categories[1];
+				using (Bitmap bmp = host.Snapshot())
+				{
+					// Headers are the mask tinted with the face, the open panel with the inside colour
+					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, b.Index + 2).ToArgb());
+					Assert.Equal(bar.Colors.Inside.ToArgb(), bmp.GetPixel(a.Bounds.X + 2, a.Bounds.Bottom - 2).ToArgb());
+					// Nothing is painted beside the bar
+					Assert.Equal(host.BackColor.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Right + 20, a.Index + 2).ToArgb());
+				}
+				host.ClickAt(10, b.Index + 5);
+				Assert.True(b.Active);
+				Assert.Equal(new[] { CategoryEvent.CategoryChanged }, events.ToArray());
+
+				bar.Style = CategoryBarStyle.WinXP;
+				Assert.Equal(xpGaps, bar.BorderGaps);
+				Assert.Equal(xpButtonGap, bar.ButtonGap);
+				Assert.Equal(xpColors, AllColors(bar.Colors));
 			}
 		}
 	}
