@@ -16,15 +16,13 @@ namespace CategoryBar.Tests
 	public sealed class Host : DockContainer, IDisposable
 	{
 		public readonly Form Form = new Form();
-		public readonly DravoTec.WinForms.CategBar.CategoryBar Bar;
 
-		public Host(DravoTec.WinForms.CategBar.CategoryBar bar = null, int height = 400)
+		public Host(DravoTec.WinForms.CategBar.CategoryBar bar)
 		{
-			Bar = bar ?? new DravoTec.WinForms.CategBar.CategoryBar();
-			Form.ClientSize = new Size(400, height);
+			Form.ClientSize = new Size(400, 400);
 			Dock = DockStyle.Fill;
 			Form.Controls.Add(this);
-			AddBar(Bar);
+			AddBar(bar);
 			Form.Show();
 			Pump();
 		}
@@ -59,6 +57,11 @@ namespace CategoryBar.Tests
 				list.Items.Add().Text = text + " " + i;
 			cat.Client = list;
 			return list;
+		}
+
+		public static Color[] AllColors(ColorButton c)
+		{
+			return new[] { c.faceColor, c.activeFaceColor, c.darkColor, c.darkerColor, c.lightColor, c.lighterColor, c.textColor, c.activeTextColor, c.insideColor };
 		}
 
 		/// <summary>

@@ -11,11 +11,6 @@ namespace CategoryBar.Tests
 	/// </summary>
 	public class PersistTests
 	{
-		static Color[] AllColors(ColorButton c)
-		{
-			return new[] { c.faceColor, c.activeFaceColor, c.darkColor, c.darkerColor, c.lightColor, c.lighterColor, c.textColor, c.activeTextColor, c.insideColor };
-		}
-
 		[Fact]
 		public void SavedStyleAndColoursComeBackInAnotherBarAndAnEmptyStoreGivesWinXP()
 		{
@@ -28,7 +23,7 @@ namespace CategoryBar.Tests
 				saved.Colors.Face = Color.Red;
 				saved.Style = CategoryBarStyle.Round;
 				((IPersistable)saved).Serialize(true, store);
-				colors = AllColors(saved.Colors);
+				colors = Host.AllColors(saved.Colors);
 			}
 
 			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
@@ -38,7 +33,7 @@ namespace CategoryBar.Tests
 			{
 				((IPersistable)bar).Serialize(false, new PersistStore(store));
 				Assert.Equal(CategoryBarStyle.Round, bar.Style);
-				Assert.Equal(colors, AllColors(bar.Colors));
+				Assert.Equal(colors, Host.AllColors(bar.Colors));
 				Assert.Equal(DockArea.Left, bar.Dock);
 				using (Bitmap bmp = host.Snapshot())
 					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, bar.Categories[1].Index + 2).ToArgb());

@@ -54,11 +54,6 @@ namespace CategoryBar.Tests
 			}
 		}
 
-		static Color[] AllColors(ColorButton c)
-		{
-			return new[] { c.faceColor, c.activeFaceColor, c.darkColor, c.darkerColor, c.lightColor, c.lighterColor, c.textColor, c.activeTextColor, c.insideColor };
-		}
-
 		[Fact]
 		public void RoundPaintsBitmapSegmentsAndWinXPPutsBackGapsAndColours()
 		{
@@ -70,7 +65,7 @@ namespace CategoryBar.Tests
 			using (var host = new Host(bar))
 			{
 				bar.Colors.Face = Color.Red;
-				Color[] xpColors = AllColors(bar.Colors);
+				Color[] xpColors = Host.AllColors(bar.Colors);
 				Rectangle xpGaps = bar.BorderGaps;
 				Size xpButtonGap = bar.ButtonGap;
 
@@ -99,7 +94,7 @@ namespace CategoryBar.Tests
 				bar.Style = CategoryBarStyle.WinXP;
 				Assert.Equal(xpGaps, bar.BorderGaps);
 				Assert.Equal(xpButtonGap, bar.ButtonGap);
-				Assert.Equal(xpColors, AllColors(bar.Colors));
+				Assert.Equal(xpColors, Host.AllColors(bar.Colors));
 			}
 		}
 	}
