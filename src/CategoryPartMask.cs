@@ -16,7 +16,10 @@ namespace DravoTec.WinForms.CategBar
 		Border		= 0x0010,
 		Padding		= 0x0020,
 		Tooltip		= 0x0040,
-		// The edge lines and the fill of a button face
+		/// <summary>
+		/// The edge lines (Top2 to Bottom2, any of them Pressed) and the fill (Selected2, in the
+		/// active face with Active2) of a button face.
+		/// </summary>
 		Top2		= Icon,
 		Left2		= Label,
 		Right2		= Badge,

@@ -17,7 +17,10 @@ namespace DravoTec.WinForms.CategBar
 		Bordered	= 0x0040,
 		Glowing		= 0x0080,
 		Animated	= 0x0100,
-		// Set when the user chose the colour, so painters and ambient updates keep it
+		/// <summary>
+		/// The ...2 bits are set when the user chose that colour, so painters and ambient updates
+		/// keep it; Inside2 is the bit the Round painter reads as Glowing.
+		/// </summary>
 		ActiveFace2	= 0x0200,
 		Dark2		= 0x0400,
 		Light2		= 0x0800,
