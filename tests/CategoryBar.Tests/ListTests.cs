@@ -125,7 +125,12 @@ namespace CategoryBar.Tests
 				host.ClickAt(p.X, p.Y);
 				Assert.Equal(1, events);
 
+				// A press in the track moves the thumb's middle there
+				host.Down(x, r.Top + 2);
+				host.Up(x, r.Top + 2);
+				Assert.Equal(0, list.ScrollPosition);
 				host.Down(x, r.Bottom - 5);
+				Assert.Equal(max, list.ScrollPosition);
 				host.MoveTo(x, r.Top);
 				Assert.True(list.ScrollPosition < max);
 				host.Capture = false;

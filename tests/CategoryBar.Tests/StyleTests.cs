@@ -41,6 +41,7 @@ namespace CategoryBar.Tests
 				Assert.Same(bar.Font, bar.TitleFont);
 				Assert.Equal(Rectangle.Empty, bar.BorderGaps);
 				Assert.Equal(DockBorder.Bottom, bar.Border);
+				Assert.Equal(399, bar.PaintRectangle.Height);
 				Assert.Equal(Color.Black.ToArgb(), host.ScreenPixel(5, b.Index).ToArgb());
 				host.MoveTo(5, b.Index + 5);
 				host.Down(5, b.Index + 5);
