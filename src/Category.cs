@@ -181,9 +181,9 @@ namespace DravoTec.WinForms.CategBar
 				// The mouse handler is the client itself when it implements IDockableBarMouse,
 				// otherwise null, so it always follows the current client.
 				MouseHandler = value as IDockableBarMouse;
-				// The client is linked back to this category; assigning null throws here, after
-				// the reference has already been cleared.
-				ClientRef.Category = this;
+				// The client is linked back to this category; assigning null detaches the old one.
+				if (ClientRef != null)
+					ClientRef.Category = this;
 				if (replaced)
 					Bar.ActivateCategory(this, CategoryStates.Active | CategoryStates.Added, false);
 			}
@@ -667,9 +667,8 @@ namespace DravoTec.WinForms.CategBar
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
 		{
-			// This client has no enumerable items, so it returns null rather than an empty
-			// enumerator.
-			return null;
+			// This client has no enumerable items, so it returns an empty enumerator.
+			return new object[0].GetEnumerator();
 		}
 
 		// Summary:

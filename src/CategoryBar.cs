@@ -35,6 +35,7 @@ namespace DravoTec.WinForms.CategBar
 		internal int rowCount;
 		internal Font font;
 		internal Font titleFont;
+		private Font ownFont;
 		private StringFormat textAlignment;
 		private Image bigImage;
 		private Image smallImage;
@@ -103,6 +104,7 @@ namespace DravoTec.WinForms.CategBar
 			activeFill		= CategoryEdgeFlags.Right;
 			font				= new Font(defFont, defDesiredSize);
 			titleFont			= font;
+			ownFont				= font;
 			colors				= new ColorButton();
 			textAlignment		= new StringFormat();
 			textAlignment.Alignment = StringAlignment.Near;
@@ -143,11 +145,11 @@ namespace DravoTec.WinForms.CategBar
 
 		void IDisposable.Dispose()
 		{
-			// Free gdi
-			font.Dispose();
+			// Free gdi: the bar's own font, not one the caller set through Font
+			ownFont.Dispose();
 			// By default the title font is the same object as the main font, and this check avoids
 			// disposing it twice.
-			if (titleFont != font)
+			if (titleFont != font && titleFont != ownFont)
 				titleFont.Dispose();
 			textAlignment.Dispose();
 			if (bigImage != null)
@@ -279,6 +281,9 @@ namespace DravoTec.WinForms.CategBar
 			}
 			set
 			{
+				// A default image the bar loaded is freed when another one replaces it.
+				if ((state & CategoryBarFlags.OwnsBigImage) != 0 && value != bigImage)
+					bigImage.Dispose();
 				bigImage = value;
 				state &= ~CategoryBarFlags.OwnsBigImage;
 				if (uiPaintBig != null)
@@ -295,6 +300,8 @@ namespace DravoTec.WinForms.CategBar
 			}
 			set
 			{
+				if ((state & CategoryBarFlags.OwnsSmallImage) != 0 && value != smallImage)
+					smallImage.Dispose();
 				smallImage = value;
 				state &= ~CategoryBarFlags.OwnsSmallImage;
 				if (uiPaintSmall != null)
@@ -607,7 +614,8 @@ namespace DravoTec.WinForms.CategBar
 					gx.FillRectangle(brush, clientRect);
 					brush.Dispose();
 				}
-				cat.Client.Paint(gx, clientRect, hdrButtonColors);
+				if (cat.Client != null)
+					cat.Client.Paint(gx, clientRect, hdrButtonColors);
 				gx.Clip = oldClip;
 				clipRegion.Dispose();
 			}
@@ -988,7 +996,7 @@ namespace DravoTec.WinForms.CategBar
 				for (int i = 0; i < cats.Count; ++i)
 				{
 					Category cat = (Category)cats[i];
-					if (cat.Active)
+					if (cat.Active && cat.Client != null)
 						cat.Client.Painter = value;
 				}
 				UpdateCategories();
@@ -1112,8 +1120,8 @@ namespace DravoTec.WinForms.CategBar
 			bool activate;
 			int count = cats.Count;
 
-			// An index at or past the count is ignored.
-			if (categoryIndex >= count)
+			// An index below zero, or at or past the count, is ignored.
+			if (categoryIndex < 0 || categoryIndex >= count)
 				return;
 
 			cat = cats[categoryIndex];
@@ -1196,7 +1204,8 @@ namespace DravoTec.WinForms.CategBar
 			rect.Inflate(-borderGap, -borderGap);
 			rect = painter.AdjustRect(PainterRect.Child, rect);
 			cat.Bounds = rect;
-			cat.Client.Bounds = rect;
+			if (cat.Client != null)
+				cat.Client.Bounds = rect;
 		}
 
 		private void CatBarBounds(Rectangle rect)
@@ -1306,7 +1315,7 @@ namespace DravoTec.WinForms.CategBar
 				return null;
 
 			// Last hit first
-			if (hitLayer != null && HitTestHeader(hitLayer, X, Y, ref dragState))
+			if (hitLayer != null && hitLayer.Visible && HitTestHeader(hitLayer, X, Y, ref dragState))
 			{
 				hitIndex = hitLayerIndex;
 				return hitLayer;
@@ -1315,8 +1324,9 @@ namespace DravoTec.WinForms.CategBar
 			index = 0;
 			foreach (Category cat in cats)
 			{
-				// This early exit assumes categories are stored top-down by header position.
-				if (Y < cat.Index)
+				// This early exit assumes categories are stored top-down by header position; a hidden
+				// one keeps the position of its last layout, so it is passed over.
+				if (cat.Visible && Y < cat.Index)
 					return null;
 				if (cat.Visible && HitTestHeader(cat, X, Y, ref dragState))
 				{

@@ -107,7 +107,7 @@ namespace DravoTec.WinForms.CategBar
 			bool current=(state&PainterItemStates.Current)!=0;
 			// Icons come from one strip of 32-pixel cells, so picture index 3 is read from x=96;
 			// the current item skips it when its client paints its own icon.
-			if(bar.ImageBig!=null && item.Picture!=-1 && (!current || (item.Client.Flags&CategoryFlags.PaintIcon)==0)) {
+			if(bar.ImageBig!=null && item.Picture!=-1 && (!current || item.Client==null || (item.Client.Flags&CategoryFlags.PaintIcon)==0)) {
 				g.Graphics.DrawImage(bar.ImageBig, new Rectangle(rcNotPicture.X+3, rcNotPicture.Y, PictureSize, PictureSize), item.Picture*PictureSize, 0, PictureSize, PictureSize, GraphicsUnit.Pixel);
 				// Text starts 36 pixels in past an icon, or 8 pixels in when none is drawn.
 				xPicture=PictureWidth;
@@ -207,6 +207,9 @@ namespace DravoTec.WinForms.CategBar
 			}
 			if((flags&CategoryVisualEffects.ActiveFace2)==0) {
 				bar.Colors.ActiveFace=savedColors.ActiveFace;
+			}
+			if((flags&CategoryVisualEffects.Dark2)==0) {
+				bar.Colors.Dark=savedColors.Dark;
 			}
 			bar.Colors.Flags=flags;
 			bar.BorderGaps=savedGaps;

@@ -52,6 +52,28 @@ namespace CategoryBar.Tests
 			}
 		}
 
+		[Fact]
+		public void ACategoryWithoutAClientOpensAndPaintsAndANullClientDetachesTheOpenOne()
+		{
+			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
+			CategoryList list = Host.AddList(bar, "A", 1);
+			Category first = bar.Categories[0], empty = bar.Categories.Add();
+			first.Picture = 0;
+			empty.Group = -1;
+			using (var host = new Host(bar))
+			{
+				first.Client = null;
+				Assert.Null(list.CategoryBar);
+				Assert.True(first.Active);
+				host.Snapshot().Dispose();
+				bar.SelectedCategory = empty;
+				Assert.True(empty.Active);
+				bar.Style = CategoryBarStyle.Standard;
+				using (Bitmap bmp = host.Snapshot())
+					Assert.Equal(bar.Colors.Face.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, first.Bounds.Y + 5).ToArgb());
+			}
+		}
+
 		/// <summary>
 		/// An owner-drawn item that opens to 40 pixels on a click at its right end.
 		/// </summary>

@@ -33,7 +33,7 @@ namespace CategoryBar.Tests
 		}
 
 		[Fact]
-		public void DisposeFreesFontsOwnImagesAndNotTheCallersImages()
+		public void DisposeFreesItsOwnFontsAndImagesAndNotTheCallers()
 		{
 			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
 			Host.AddList(bar, "A", 2);
@@ -43,12 +43,15 @@ namespace CategoryBar.Tests
 				Image defaultBig = bar.ImageBig;
 				Assert.NotNull(defaultBig);
 				bar.ImageSmall = own;
-				Font font = bar.Font, title = bar.TitleFont;
+				Font font = bar.Font, title = bar.TitleFont, shared = new Font("Arial", 10);
+				bar.Font = shared;
 				((IDisposable)bar).Dispose();
 				Assert.Throws<ArgumentException>(() => font.ToHfont());
 				Assert.Throws<ArgumentException>(() => title.ToHfont());
 				Assert.Throws<ArgumentException>(() => defaultBig.Width);
 				Assert.Equal(64, own.Width);
+				Assert.Equal(10, shared.Size);
+				shared.ToHfont();
 			}
 		}
 	}

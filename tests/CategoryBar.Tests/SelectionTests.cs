@@ -69,7 +69,7 @@ namespace CategoryBar.Tests
 		}
 
 		[Fact]
-		public void SelectIndexIgnoresIndexesPastTheCountAndTheOpenMember()
+		public void SelectIndexIgnoresIndexesOutsideTheCountAndTheOpenMember()
 		{
 			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
 			Host.AddList(bar, "A", 1);
@@ -79,6 +79,8 @@ namespace CategoryBar.Tests
 			using (var host = new Host(bar))
 			{
 				bar.SelectedIndex = 2;
+				Assert.Equal(0, bar.SelectedIndex);
+				bar.SelectedIndex = -1;
 				Assert.Equal(0, bar.SelectedIndex);
 				Command(bar.Categories[0]);
 				Assert.Equal(0, events);
@@ -132,6 +134,27 @@ namespace CategoryBar.Tests
 				Assert.Equal(0, bar.SelectedIndex);
 				host.ClickAt(20, cats[1].Index + 1);
 				Assert.Equal(1, bar.SelectedIndex);
+			}
+		}
+
+		[Fact]
+		public void AHiddenCategoryLeavesTheMouseToTheOpenPanelThatMovedAboveIt()
+		{
+			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
+			Host.AddList(bar, "A", 1);
+			Host.AddList(bar, "B", 1);
+			CategoryList list = Host.AddList(bar, "C", 1);
+			var events = new List<ICategoryObject>();
+			bar.Click += (s, e) => events.Add(e.CategoryObject);
+			using (var host = new Host(bar))
+			{
+				bar.Categories[1].Visible = false;
+				bar.SelectedIndex = 2;
+				Host.Pump();
+				Rectangle r = list.paint.itemRect;
+				Rectangle text = list.paint.GetTextRect(new Point(r.X, r.Y + list.paint.interGap), list.Items[0]);
+				host.ClickAt(text.X + 2, text.Y + 3);
+				Assert.Same(list.Items[0], Assert.Single(events));
 			}
 		}
 
