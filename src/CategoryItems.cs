@@ -94,8 +94,10 @@ namespace DravoTec.WinForms.CategBar
 		/// </summary>
 		public void Clear()
 		{
+			// The selection is cleared first, while its item can still be unmarked.
+			if (this.ParentList != null)
+				this.ParentList.SelectedIndex = -1;
 			this.Entries.Clear();
-			this.ParentList.SelectedIndex = -1;
 		}
 
 		/// <summary>
@@ -140,10 +142,15 @@ namespace DravoTec.WinForms.CategBar
 		/// </summary>
 		public void RemoveAt(int index)
 		{
-			// The selection is cleared only when the removed index is the selected one.
-			if (this.ParentList.SelectedIndex == index)
+			// The selection is cleared when the removed index is the selected one, and follows its
+			// item down when an earlier one is removed.
+			if (this.ParentList != null && this.ParentList.SelectedIndex == index)
 			{
 				this.ParentList.SelectedIndex = -1;
+			}
+			else if (this.ParentList != null && this.ParentList.SelectedIndex > index)
+			{
+				--this.ParentList.selectedIndex;
 			}
 			this.Entries.RemoveAt(index);
 		}

@@ -22,7 +22,7 @@ namespace DravoTec.WinForms.CategBar
     internal CategoryPaint paint;
     private IUIPaint paintSmall;
     private IUIPaint paintBig;
-    private int selectedIndex;
+    internal int selectedIndex;
     private Category ownerCategory;
     private Category category;
     private EmbeddedScrollBar scrollBar;
@@ -68,11 +68,11 @@ namespace DravoTec.WinForms.CategBar
       set
       {
         this.imageBig = value;
-        // The painter is created only for the first non-null image. Later images are not passed to
-        // the existing painter.
-        if (this.paintBig != null || this.imageBig == null)
+        // The painter is created for the first non-null image, and every later one is passed to it.
+        if (this.imageBig == null)
           return;
-        this.paintBig = new PaintXP();
+        if (this.paintBig == null)
+          this.paintBig = new PaintXP();
         this.paintBig.SetImage(this.imageBig, 32, 32);
       }
     }
@@ -86,9 +86,10 @@ namespace DravoTec.WinForms.CategBar
       set
       {
         this.imageSmall = value;
-        if (this.paintSmall == null && this.imageSmall != null)
+        if (this.imageSmall != null)
         {
-          this.paintSmall = new PaintXP();
+          if (this.paintSmall == null)
+            this.paintSmall = new PaintXP();
           this.paintSmall.SetImage(this.imageSmall, 16, 16);
         }
         // Clearing the small image also turns off small-image painting, so rows do not try to draw
@@ -520,7 +521,7 @@ namespace DravoTec.WinForms.CategBar
       // The pressed and hot state always reset, even when no action fired, so the next move starts
       // without a stale highlight.
       this.pressedIndex = -1;
-      this.hotIndex = -1;
+      this.SetHotItem(-1, -1);
       return false;
     }
 
@@ -727,7 +728,8 @@ namespace DravoTec.WinForms.CategBar
       // on it.
       this.paint.RecalcMultiHeight(this.items);
       this.UpdateScrollBarVisibility();
-      if (!invalidate)
+      // A list that is not open in a bar has nothing on screen to invalidate.
+      if (!invalidate || this.categoryBar == null)
         return;
       this.InvalidateItem((CategoryItem) null, true, true, 0);
     }

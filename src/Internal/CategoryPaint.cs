@@ -209,6 +209,7 @@ namespace DravoTec.WinForms.CategBar.Internal
 		{
 			this.uiPainter = uiPaint;
 			CWI.IGraphicsEx gx;
+			Label label = null;
 
 			if (this.list != null && this.list.categoryBar != null)
 				gx = this.list.categoryBar.CreateGraphicsExt (null);
@@ -218,11 +219,10 @@ namespace DravoTec.WinForms.CategBar.Internal
 					return;
 
 				// The Label only supplies a screen Graphics for font measurement; it is disposed
-				// before the Graphics is used.
-				Label label = new Label ();
+				// after the Graphics.
+				label = new Label ();
 				Graphics g = label.CreateGraphics ();
 				gx = new CWI.GraphicsEx (g);
-				label.Dispose ();
 			}
 
 			// Two pixels are added to the font height as padding, e.g. a 13.6 font height gives
@@ -230,6 +230,8 @@ namespace DravoTec.WinForms.CategBar.Internal
 			fontHeight = (int)font.GetHeight (gx.Graphics) + 2;
 
 			gx.Dispose();
+			if (label != null)
+				label.Dispose ();
 
 			imageSize = (this.uiPainter == null || (paintFlags & PaintFlags.Icon) == 0) ? new Size() :
 			this.uiPainter.CalcSize (imgTextGap);

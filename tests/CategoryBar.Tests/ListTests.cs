@@ -63,12 +63,14 @@ namespace CategoryBar.Tests
 		{
 			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
 			CategoryList list = Host.AddList(bar, "L", 3);
+			// A gap set before the list is open in a bar
+			list.InterIconGap = 6;
 			using (var host = new Host(bar))
 			{
 				CategoryPaint paint = list.paint;
 				int fontHeight = paint.FontHeight;
-				// Icon view: text under a 32 pixel image, 4 apart
-				Assert.Equal(fontHeight + 32 + 2 + 4, paint.ItemHeight);
+				// Icon view: text under a 32 pixel image, 6 apart
+				Assert.Equal(fontHeight + 32 + 2 + 6, paint.ItemHeight);
 				Assert.Equal((paint.Rectangle.Width - 32) / 2, paint.GetIconRect(Point.Empty, list.Items[0]).X);
 				list.InterIconGap = 10;
 				Assert.Equal(fontHeight + 32 + 2 + 10, paint.ItemHeight);
@@ -84,6 +86,38 @@ namespace CategoryBar.Tests
 				list.ImageBig = new Bitmap(48 * 2, 48);
 				list.InterIconGap = 0;
 				Assert.Equal(32, paint.ItemHeight);
+			}
+		}
+
+		static Bitmap Strip(Color color, int size)
+		{
+			var bmp = new Bitmap(2 * size, size);
+			using (Graphics g = Graphics.FromImage(bmp))
+				g.Clear(color);
+			return bmp;
+		}
+
+		[Fact]
+		public void AListPaintsTheImagesItWasLastGiven()
+		{
+			var bar = new DravoTec.WinForms.CategBar.CategoryBar();
+			CategoryList list = Host.AddList(bar, "L", 1);
+			list.Items[0].Picture = 0;
+			list.ImageBig = Strip(Color.Red, 32);
+			list.ImageSmall = Strip(Color.Red, 16);
+			list.ImageBig = Strip(Color.Blue, 32);
+			list.ImageSmall = Strip(Color.Lime, 16);
+			using (var host = new Host(bar))
+			{
+				foreach (Color color in new[] { Color.Blue, Color.Lime })
+				{
+					Rectangle r = list.paint.itemRect;
+					Rectangle icon = list.paint.GetIconRect(new Point(r.X, r.Y + list.paint.interGap), list.Items[0]);
+					using (Bitmap bmp = host.Snapshot())
+						Assert.Equal(color.ToArgb(), bmp.GetPixel(icon.X + icon.Width / 2, icon.Y + icon.Height / 2).ToArgb());
+					list.Mode = CategoryListMode.ListView;
+					list.InterIconGap = 0;
+				}
 			}
 		}
 
@@ -160,15 +194,23 @@ namespace CategoryBar.Tests
 
 			list.ShowSelected = true;
 			list.SelectedIndex = 1;
-			// Only removing the selected index clears the selection
+			// Removing an earlier item keeps the selection on its item; removing it clears it
 			items.RemoveAt(0);
-			Assert.Equal(1, list.SelectedIndex);
-			items.Remove(moved);
+			Assert.Equal(0, list.SelectedIndex);
+			Assert.True(items[0].StateBits.HasFlag(CategoryItem.Flags.Selected));
+			items.Remove(b);
 			Assert.Equal(-1, list.SelectedIndex);
-			items.Remove(moved);
+			items.Remove(b);
 			Assert.Equal(1, items.Count);
+			list.SelectedIndex = 0;
 			items.Clear();
 			Assert.Equal(0, items.Count);
+			Assert.Equal(-1, list.SelectedIndex);
+			// A collection of no list
+			var loose = new CategoryItems();
+			loose.Add();
+			loose.RemoveAt(0);
+			loose.Clear();
 		}
 	}
 }
