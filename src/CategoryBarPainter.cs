@@ -262,6 +262,8 @@ namespace DravoTec.WinForms.CategBar
 			borderImage.Dispose();
 			if (this.imageAttributes != null)
 				this.imageAttributes.Dispose();
+			for (int index = 0; index < segments.Length; index++)
+				segments[index].ReleaseBitmaps();
 		}
 
 		private void SetTintColor(Color color)
@@ -324,9 +326,9 @@ namespace DravoTec.WinForms.CategBar
 			matrix.Matrix11 = color.G / 255.0f;
 			matrix.Matrix22 = color.B / 255.0f;
 
-			// Tile wrap keeps edge pixels from blending with transparent pixels when a part is
-			// stretched.
-			attributes.SetWrapMode(WrapMode.Tile);
+			// Mirrored tile wrap keeps edge pixels from blending with the opposite edge when a part
+			// is stretched.
+			attributes.SetWrapMode(WrapMode.TileFlipXY);
 			attributes.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
 			return attributes;
