@@ -97,7 +97,7 @@ namespace DravoTec.WinForms.CategBar
 			base(ElementColor.CategoryBar)
 		{
 			cats				= new Categories(this);
-			selectedIndex		= -1;
+			selectedIndex		= defCat;
 			borderGap			= 0;
 			rowCount			= 1;
 			headerGp		= CategoryEdgeFlags.None;
@@ -107,11 +107,11 @@ namespace DravoTec.WinForms.CategBar
 			ownFont				= font;
 			colors				= new ColorButton();
 			textAlignment		= new StringFormat();
-			textAlignment.Alignment = StringAlignment.Near;
+			textAlignment.Alignment = defTextAlignment;
 			textAlignment.LineAlignment = StringAlignment.Center;
 			textAlignment.FormatFlags |= StringFormatFlags.NoWrap;
 			state				= CategoryBarFlags.Enabled | CategoryBarFlags.Dirty;
-			Style				= CategoryBarStyle.WinXP;
+			Style				= defStyle;
 			Dock				= DockArea.Left;
 			AutoSize			= true;
 			Border				= DockBorder.None;
@@ -134,7 +134,7 @@ namespace DravoTec.WinForms.CategBar
 
 			// When saving, the current style is written. When loading, the stored one comes back,
 			// with WinXP when absent.
-			CategoryBarStyle newStyle = (CategoryBarStyle)pers.Serialize("Style", style, CategoryBarStyle.WinXP);
+			CategoryBarStyle newStyle = (CategoryBarStyle)pers.Serialize("Style", style, defStyle);
 			pers.Serialize("Colors", colors, null, ObjFlags.NoDefaultConstructor);
 
 			// The style is applied only when loading, and through the setter, so the painter is

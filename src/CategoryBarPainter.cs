@@ -87,7 +87,7 @@ namespace DravoTec.WinForms.CategBar
 			// Each segment reads 16 numbers (8 width/height pairs), so it consumes RectsPerSegment
 			// rectangles. Segment parts are addressed as index+0..2 for the top row, +3/+4 for the
 			// sides and +5..7 for the bottom row.
-			sourceRects = new Rectangle [3 * RectsPerSegment];
+			sourceRects = new Rectangle [SegmentCount * RectsPerSegment];
 			
 			int segmentIndex = 0, rectIndex = 0, top = 0;
 			while (segmentIndex < SegmentCount)
@@ -112,7 +112,7 @@ namespace DravoTec.WinForms.CategBar
 			savedColors = categoryBar.Colors.Clone();
 			categoryBar.BorderGap = borderGap;
 			categoryBar.ButtonGap = buttonGap;
-			categoryBar.state &= ~(CategoryBar.CategoryBarFlags)0x110;
+			categoryBar.state &= ~(CategoryBar.CategoryBarFlags.Tracking | CategoryBar.CategoryBarFlags.ClickPending);
 		}
 
 		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx g, Rectangle cc, Size barSize, ColorButton colors)

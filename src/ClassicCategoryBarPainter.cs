@@ -43,8 +43,7 @@ namespace DravoTec.WinForms.CategBar
 			bar.BorderGaps=new Rectangle(SideGap, TopGap, SideGap, SideGap);
 			bar.titleFont=boldFont=new Font(bar.font, BoldStyle);
 			bar.state|=CategoryBar.CategoryBarFlags.Tracking;
-			// Tracking is turned on and the bit 0x100 is cleared in the bar state.
-			bar.state&=~(CategoryBar.CategoryBarFlags)0x100;
+			bar.state&=~CategoryBar.CategoryBarFlags.ClickPending;
 		}// constructor
 
 		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx g, Rectangle client, Size size, ColorButton colors)

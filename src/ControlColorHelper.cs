@@ -40,10 +40,9 @@ namespace DravoTec.WinForms.CategBar
 				oc=DarkColor(sc);
 				tc=Color.FromKnownColor(KnownColor.ControlText);
 			}else{
-				// Element color indices 0, 3 and 8 supply surface, border and text.
-				sc=ctl.GetElementColor((DravoTec.WinForms.Internal.ElementColor)0);
-				oc=ctl.GetElementColor((DravoTec.WinForms.Internal.ElementColor)3);
-				tc=ctl.GetElementColor((DravoTec.WinForms.Internal.ElementColor)8);
+				sc=ctl.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Surface);
+				oc=ctl.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Border);
+				tc=ctl.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Text);
 			}// if else
 		}// function ReadAmbientColors
 
