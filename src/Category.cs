@@ -14,12 +14,12 @@ namespace DravoTec.WinForms.CategBar
 	public sealed class Categories : System.Collections.IEnumerable
 	{
 		internal Category[] Items;
-		private CategoryBar branch;
+		private CategoryBar bar;
 
-		internal Categories(CategoryBar branch)
+		internal Categories(CategoryBar bar)
 		{
 			Items = new Category[0];
-			this.branch = branch;
+			this.bar = bar;
 		}
 
 		// Summary:
@@ -75,7 +75,7 @@ namespace DravoTec.WinForms.CategBar
 		//     The category added to the collection.
 		public Category Add()
 		{
-			Category category = new Category(branch);
+			Category category = new Category(bar);
 			AddCategory(category);
 			return category;
 		}
@@ -119,18 +119,18 @@ namespace DravoTec.WinForms.CategBar
 		internal CategoryOptions Options;
 		// additional properties
 		internal int GroupId;
-		internal int Index;
+		internal int HeaderTop;
 		internal Rectangle Bounds;
 		// mouse handling
 		internal IDockableBarMouse MouseHandler;
 		// layout
 		internal Size MinSize;
 
-		internal Category(CategoryBar branch)
+		internal Category(CategoryBar bar)
 		{
 			// -1 means no picture is taken from the bar's image list.
 			this.PictureIndex = -1;
-			this.Bar = branch;
+			this.Bar = bar;
 			// A new category starts enabled and visible but not active.
 			this.Options = CategoryOptions.Enabled2 | CategoryOptions.Visible2;
 		}

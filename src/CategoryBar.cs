@@ -29,8 +29,8 @@ namespace DravoTec.WinForms.CategBar
 		internal System.Drawing.Size buttonGap;
 		internal int selectedIndex;
 		private ColorButton colors;
-		private CategoryEdgeFlags headerGp;
-		internal CategoryEdgeFlags activeFill;
+		private CategoryEdgeFlags frameEdges;
+		internal CategoryEdgeFlags buttonEdges;
 		internal CategoryBarFlags state;
 		internal int rowCount;
 		internal Font font;
@@ -47,10 +47,10 @@ namespace DravoTec.WinForms.CategBar
 		private Category hotCategory;
 		private Point noPaintOffset;
 		internal IDockableBarMouse mouseListener;
-		private Category hitLayer;
-		private int hitLayerIndex;
-		private Category hitHeader;
-		private Category flpChild;
+		private Category lastHit;
+		private int lastHitIndex;
+		private Category enteredCategory;
+		private Category capturedCategory;
 		private CategoryEventHandler onClick = null;
 		private CategoryPaintEventHandler onPaint = null;
 		private CategoryEventHandler onResize = null;
@@ -71,7 +71,7 @@ namespace DravoTec.WinForms.CategBar
 			Dirty = 0x000200,
 		};
 
-		private static CategoryEdgeFlags[] categoryGps = new CategoryEdgeFlags[]{
+		private static CategoryEdgeFlags[] pressedEdges = new CategoryEdgeFlags[]{
 			CategoryEdgeFlags.None,
 			CategoryEdgeFlags.Top,
 			CategoryEdgeFlags.Left,
@@ -100,8 +100,8 @@ namespace DravoTec.WinForms.CategBar
 			selectedIndex		= defCat;
 			borderGap			= 0;
 			rowCount			= 1;
-			headerGp		= CategoryEdgeFlags.None;
-			activeFill		= CategoryEdgeFlags.Right;
+			frameEdges		= CategoryEdgeFlags.None;
+			buttonEdges		= CategoryEdgeFlags.Right;
 			font				= new Font(defFont, defDesiredSize);
 			titleFont			= font;
 			ownFont				= font;
@@ -169,7 +169,7 @@ namespace DravoTec.WinForms.CategBar
 			painter.Dispose();
 		}
 
-		private void Update2()
+		private void UpdateForContainer()
 		{
 			RecalcItemSizes();
 
@@ -369,7 +369,7 @@ namespace DravoTec.WinForms.CategBar
 		}
 
 		/// <summary>
-		/// Forces the areaCatBar to invalidate and immediately repaint itself and any children.
+		/// Forces the bar to invalidate and immediately repaint itself and any children.
 		/// </summary>
 		public void Refresh()
 		{
@@ -435,10 +435,10 @@ namespace DravoTec.WinForms.CategBar
 			remove { onClick -= value; }
 		}
 
-		internal void RaiseClick(Category cat, ICategoryObject hit, CategoryEvent flags, int par, int rop)
+		internal void RaiseClick(Category cat, ICategoryObject hit, CategoryEvent categoryEvent, int x, int y)
 		{
 			if (onClick != null)
-				onClick(this, new CategoryEventArgs(cat, hit, flags, par, rop));
+				onClick(this, new CategoryEventArgs(cat, hit, categoryEvent, x, y));
 		}
 
 		public event CategoryPaintEventHandler Paint
@@ -521,7 +521,7 @@ namespace DravoTec.WinForms.CategBar
 		{
 			Rectangle r;		// area for the categorybar overall
 			IGraphicsEx gx;		// target graphics
-			Rectangle r0;
+			Rectangle headerRect;
 			int itemCount;
 			Category cat;
 			Size hdrSize;
@@ -556,11 +556,11 @@ namespace DravoTec.WinForms.CategBar
 			r = InnerRectangle(r);
 			gx = paintInfo.gx;
 			// Paint external rectangle
-			colors.PaintButtonFace(gx, ref r, headerGp, CategoryPartMask.AllParts);
+			colors.PaintButtonFace(gx, ref r, frameEdges, CategoryPartMask.AllParts);
 			hdrSize = new Size(r.Width, itemHeight);
 			r = painter.PaintExternal(gx, r, hdrSize, colors);
-			r0 = r;
-			r0.Height = itemHeight;
+			headerRect = r;
+			headerRect.Height = itemHeight;
 			itemCount = cats.Count;
 			// Category headers and active clients, top-down
 			hdrButtonColors = colors;
@@ -590,8 +590,8 @@ namespace DravoTec.WinForms.CategBar
 					buttonColors = colors;
 
 				// Header
-				r0.Y = cat.Index;
-				painter.PaintItem(gx, r0, cat.Bounds, cat, buttonColors, itemStates, hdrSize);
+				headerRect.Y = cat.HeaderTop;
+				painter.PaintItem(gx, headerRect, cat.Bounds, cat, buttonColors, itemStates, hdrSize);
 				if (isCurrent)
 					hdrButtonColors = buttonColors;
 
@@ -624,14 +624,14 @@ namespace DravoTec.WinForms.CategBar
 			return true;
 		}
 
-		#region From Control
+		#region From DockableBar
 		protected override int OnBarEvent(BarEvent barEvent, object objParam)
 		{
 			switch (barEvent)
 			{
 				case BarEvent.ContainerSet:
 				{
-					Update2();
+					UpdateForContainer();
 					break;
 				}
 
@@ -659,7 +659,7 @@ namespace DravoTec.WinForms.CategBar
 			return 0;
 		}
 		#endregion
-		#region IFloatingButtons Methods & Properties
+		#region IDockableBarMouse
 		bool IDockableBarMouse.OnMouseMove(MouseEventArgs e)
 		{
 			CategoryDragState dragState;
@@ -680,11 +680,11 @@ namespace DravoTec.WinForms.CategBar
 			// handler and hot tracking is cleared.
 			if (dragState == CategoryDragState.Dragging || (state & CategoryBarFlags.ChildCaptured) != 0)
 			{
-				if (cat != hitHeader)
+				if (cat != enteredCategory)
 				{
-					hitHeader = cat;
-					if (hitHeader.MouseHandler != null)
-						hitHeader.MouseHandler.OnMouseEnter();
+					enteredCategory = cat;
+					if (enteredCategory.MouseHandler != null)
+						enteredCategory.MouseHandler.OnMouseEnter();
 				}
 				ClearHotCategory();
 				if (cat.MouseHandler != null)
@@ -692,7 +692,7 @@ namespace DravoTec.WinForms.CategBar
 			}
 			else
 			{
-				ClearHitHeader();
+				ClearEnteredCategory();
 				if ((state & CategoryBarFlags.Tracking) != 0)
 				{
 					if (cat != null)
@@ -785,7 +785,7 @@ namespace DravoTec.WinForms.CategBar
 			if (mouseListener != null)
 				mouseListener.OnMouseLeave();
 
-			ClearHitHeader();
+			ClearEnteredCategory();
 			ClearHotCategory();
 		}
 
@@ -793,8 +793,8 @@ namespace DravoTec.WinForms.CategBar
 		{
 			if (mouseListener != null)
 				mouseListener.OnCancel();
-			if (flpChild != null)
-				flpChild.MouseHandler.OnCancel();
+			if (capturedCategory != null)
+				capturedCategory.MouseHandler.OnCancel();
 			ClearHotCategory();
 		}
 
@@ -806,9 +806,9 @@ namespace DravoTec.WinForms.CategBar
 		#endregion
 
 		#region Categories Notification
-		void ICategoryBar.SendClick(Category cat, ICategoryObject hit, CategoryEvent flags, int par, int rop)
+		void ICategoryBar.SendClick(Category cat, ICategoryObject hit, CategoryEvent categoryEvent, int x, int y)
 		{
-			RaiseClick(cat, hit, flags, par, rop);
+			RaiseClick(cat, hit, categoryEvent, x, y);
 		}
 		void ICategoryBar.SendPaint(IGraphicsEx gpx, Rectangle cliprect, ICategoryObject obj, CategoryPaint paintinfo)
 		{
@@ -837,19 +837,19 @@ namespace DravoTec.WinForms.CategBar
 		{
 			Control.Update();
 		}
-		void ICategoryBar.CaptureChild(bool bwith, Category cat)
+		void ICategoryBar.CaptureChild(bool capture, Category cat)
 		{
-			if (bwith)
+			if (capture)
 			{
 				state |= CategoryBarFlags.ChildCaptured;
-				flpChild = cat;
+				capturedCategory = cat;
 			}
 			else
 			{
 				state &= ~CategoryBarFlags.ChildCaptured;
-				flpChild = null;
+				capturedCategory = null;
 			}
-			Capture = bwith;
+			Capture = capture;
 		}
 		IUIPaint					ICategoryBar.UIPaintSmall
 		{
@@ -908,9 +908,9 @@ namespace DravoTec.WinForms.CategBar
 			set {mouseListener = value;}
 		}
 
-		void ICategoryBar.UpdateScroll(bool re)
+		void ICategoryBar.UpdateScroll(bool repaint)
 		{
-			if (re)
+			if (repaint)
 				this.RepaintBar();
 		}
 
@@ -954,13 +954,13 @@ namespace DravoTec.WinForms.CategBar
 			painter.PaintItem(gx, rect, cat.Bounds, cat, buttonColors, state, new Size(rect.Width, itemHeight));
 		}
 
-		void ClearHitHeader()
+		void ClearEnteredCategory()
 		{
-			if (hitHeader != null)
+			if (enteredCategory != null)
 			{
-				if (hitHeader.MouseHandler != null)
-					hitHeader.MouseHandler.OnMouseLeave();
-				hitHeader = null;
+				if (enteredCategory.MouseHandler != null)
+					enteredCategory.MouseHandler.OnMouseLeave();
+				enteredCategory = null;
 			}
 		}
 
@@ -1253,7 +1253,7 @@ namespace DravoTec.WinForms.CategBar
 				cat = cats[i];
 				if (!cat.Visible)
 					continue;
-				cat.Index = cy;
+				cat.HeaderTop = cy;
 				if (cat.Active)
 				{
 					if (cat.GroupId == -1)
@@ -1261,7 +1261,7 @@ namespace DravoTec.WinForms.CategBar
 					else
 						height = available / activeCount;
 					// The client area starts one header height below the header's top, which is
-					// stored in cat.Index.
+					// stored in cat.HeaderTop.
 					CalcCategoryArea(cat, new Rectangle(rect.X, cy + itemHeight, rect.Width, height));
 					RaiseResize(cat);
 					cy += height + viewItemGap;
@@ -1276,10 +1276,10 @@ namespace DravoTec.WinForms.CategBar
 			bool active = cat.Active;
 
 			// A point on or above the header's top line never counts as a hit.
-			if (Y <= cat.Index)
+			if (Y <= cat.HeaderTop)
 				return false;
 			// Header of a category that can still be opened
-			if (Y < cat.Index + itemHeight && cat.Enabled && (!active || cat.GroupId == -1))
+			if (Y < cat.HeaderTop + itemHeight && cat.Enabled && (!active || cat.GroupId == -1))
 			{
 				dragState = CategoryDragState.Hovering;
 				return true;
@@ -1302,10 +1302,10 @@ namespace DravoTec.WinForms.CategBar
 			hitIndex = -1;
 
 			// A child that captured the mouse gets all of it
-			if (flpChild != null)
+			if (capturedCategory != null)
 			{
 				dragState = CategoryDragState.Dragging;
-				return flpChild;
+				return capturedCategory;
 			}
 
 			if (cats.Count == 0)
@@ -1315,10 +1315,10 @@ namespace DravoTec.WinForms.CategBar
 				return null;
 
 			// Last hit first
-			if (hitLayer != null && hitLayer.Visible && HitTestHeader(hitLayer, X, Y, ref dragState))
+			if (lastHit != null && lastHit.Visible && HitTestHeader(lastHit, X, Y, ref dragState))
 			{
-				hitIndex = hitLayerIndex;
-				return hitLayer;
+				hitIndex = lastHitIndex;
+				return lastHit;
 			}
 
 			index = 0;
@@ -1326,12 +1326,12 @@ namespace DravoTec.WinForms.CategBar
 			{
 				// This early exit assumes categories are stored top-down by header position; a hidden
 				// one keeps the position of its last layout, so it is passed over.
-				if (cat.Visible && Y < cat.Index)
+				if (cat.Visible && Y < cat.HeaderTop)
 					return null;
 				if (cat.Visible && HitTestHeader(cat, X, Y, ref dragState))
 				{
-					hitLayer = cat;
-					hitLayerIndex = index;
+					lastHit = cat;
+					lastHitIndex = index;
 					hitIndex = index;
 					return cat;
 				}
@@ -1343,14 +1343,14 @@ namespace DravoTec.WinForms.CategBar
 		private Rectangle CategoryRect(Category cat)
 		{
 			Rectangle cr;
-			Rectangle r0 = this.PaintRectangle;
+			Rectangle paintRect = this.PaintRectangle;
 			// The right edge stops borderGaps.Width short of the paint area, matching
 			// InnerRectangle.
-			int r1Right = r0.Right - borderGaps.Width;
+			int innerRight = paintRect.Right - borderGaps.Width;
 
-			cr = new Rectangle(0, cat.Index, 0, itemHeight);
+			cr = new Rectangle(0, cat.HeaderTop, 0, itemHeight);
 			cr.X = cr.Left + borderGaps.Left;
-			cr.Width = r1Right - cr.X;
+			cr.Width = innerRight - cr.X;
 			return cr;
 		}
 
@@ -1371,8 +1371,8 @@ namespace DravoTec.WinForms.CategBar
 			if ((buttonColors = cat.ColorCache) == null)
 				buttonColors = colors;
 			// A pressed button draws with the edge set from the table, indexed by the low four
-			// bits of activeFill. The & 15 keeps the index within the 16 entries.
-			buttonColors.PaintButtonFace(gx, ref rect, pressed ? categoryGps[(int)activeFill & 15] : activeFill,
+			// bits of buttonEdges. The & 15 keeps the index within the 16 entries.
+			buttonColors.PaintButtonFace(gx, ref rect, pressed ? pressedEdges[(int)buttonEdges & 15] : buttonEdges,
 				CategoryPartMask.Icon | CategoryPartMask.Label | CategoryPartMask.Badge | CategoryPartMask.Arrow | CategoryPartMask.Padding);
 			current = index == selectedIndex;
 			DrawCategoryText(gx, rect, cat, buttonColors, pressed, current);

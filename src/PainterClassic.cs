@@ -325,9 +325,9 @@ namespace DravoTec.WinForms.CategBar
 				Rectangle prevRect = itemRect;
 				prevRect.Offset(0, -itemRect.Height);
 				prevRect.Width = iconSize.Width;
-				clrs.PaintButtonFace(gr, ref prevRect, _cb.activeFill, CategoryPartMask.Bottom2);
+				clrs.PaintButtonFace(gr, ref prevRect, _cb.buttonEdges, CategoryPartMask.Bottom2);
 			}
-			clrs.PaintButtonFace(gr, ref itemRect, _cb.activeFill, paintFlags);
+			clrs.PaintButtonFace(gr, ref itemRect, _cb.buttonEdges, paintFlags);
 			_cb.DrawCategoryText(gr, itemRect, chld, clrs, false, bIsCurrent);
 		}
 

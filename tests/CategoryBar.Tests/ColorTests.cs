@@ -35,7 +35,7 @@ namespace CategoryBar.Tests
 				Assert.Equal(Color.Green, bar.Colors.Inside);
 				using (Bitmap bmp = host.Snapshot())
 				{
-					Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width - 12, bar.Categories[1].Index + 20).ToArgb());
+					Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width - 12, bar.Categories[1].HeaderTop + 20).ToArgb());
 					Assert.Equal(Color.Green.ToArgb(), bmp.GetPixel(bar.Categories[0].Bounds.Right - 3, bar.Categories[0].Bounds.Bottom - 3).ToArgb());
 				}
 			}

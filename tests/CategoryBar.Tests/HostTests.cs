@@ -28,7 +28,7 @@ namespace CategoryBar.Tests
 				Assert.False(bar.Categories[1].Active);
 				Assert.Equal(0, bar.SelectedIndex);
 				using (Bitmap bmp = host.Snapshot())
-					Assert.NotEqual(bmp.GetPixel(r.Width / 2, bar.Categories[0].Index + 20), bmp.GetPixel(r.Width / 2, 395));
+					Assert.NotEqual(bmp.GetPixel(r.Width / 2, bar.Categories[0].HeaderTop + 20), bmp.GetPixel(r.Width / 2, 395));
 			}
 		}
 

@@ -36,7 +36,7 @@ namespace CategoryBar.Tests
 				Assert.Equal(colors, Host.AllColors(bar.Colors));
 				Assert.Equal(DockArea.Left, bar.Dock);
 				using (Bitmap bmp = host.Snapshot())
-					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, bar.Categories[1].Index + 2).ToArgb());
+					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, bar.Categories[1].HeaderTop + 2).ToArgb());
 
 				((IPersistable)bar).Serialize(false, new PersistStore(new PersistStore()));
 				Assert.Equal(CategoryBarStyle.WinXP, bar.Style);

@@ -31,7 +31,7 @@ namespace CategoryBar.Tests
 			using (var host = new Host(bar))
 			{
 				Category target = bar.Categories[2];
-				host.ClickAt(20, target.Index + 10);
+				host.ClickAt(20, target.HeaderTop + 10);
 				Assert.Equal(2, bar.SelectedIndex);
 				Assert.Same(target, bar.SelectedCategory);
 				Assert.True(target.Active);
@@ -124,15 +124,15 @@ namespace CategoryBar.Tests
 			using (var host = new Host(bar))
 			{
 				Categories cats = bar.Categories;
-				host.ClickAt(20, cats[1].Index);
+				host.ClickAt(20, cats[1].HeaderTop);
 				Assert.Equal(0, bar.SelectedIndex);
-				host.Down(20, cats[1].Index + 5);
-				host.Up(20, cats[2].Index + 5);
+				host.Down(20, cats[1].HeaderTop + 5);
+				host.Up(20, cats[2].HeaderTop + 5);
 				Assert.Equal(0, bar.SelectedIndex);
 				cats[3].Enabled = false;
-				host.ClickAt(20, cats[3].Index + 5);
+				host.ClickAt(20, cats[3].HeaderTop + 5);
 				Assert.Equal(0, bar.SelectedIndex);
-				host.ClickAt(20, cats[1].Index + 1);
+				host.ClickAt(20, cats[1].HeaderTop + 1);
 				Assert.Equal(1, bar.SelectedIndex);
 			}
 		}

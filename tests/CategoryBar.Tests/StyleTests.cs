@@ -29,8 +29,8 @@ namespace CategoryBar.Tests
 				Assert.True(bar.TitleFont.Bold);
 				Assert.Equal(new Rectangle(8, 1, 8, 8), bar.BorderGaps);
 				using (Bitmap bmp = host.Snapshot())
-					Assert.Equal(IconColor.ToArgb(), bmp.GetPixel(8 + 3 + 16, b.Index + 16).ToArgb());
-				int x = bar.PaintRectangle.Width - 12, y = b.Index + 20;
+					Assert.Equal(IconColor.ToArgb(), bmp.GetPixel(8 + 3 + 16, b.HeaderTop + 16).ToArgb());
+				int x = bar.PaintRectangle.Width - 12, y = b.HeaderTop + 20;
 				Color normal = host.ScreenPixel(x, y);
 				host.MoveTo(x, y);
 				Assert.NotEqual(normal, host.ScreenPixel(x, y));
@@ -42,11 +42,11 @@ namespace CategoryBar.Tests
 				Assert.Equal(Rectangle.Empty, bar.BorderGaps);
 				Assert.Equal(DockBorder.Bottom, bar.Border);
 				Assert.Equal(399, bar.PaintRectangle.Height);
-				Assert.Equal(Color.Black.ToArgb(), host.ScreenPixel(5, b.Index).ToArgb());
-				host.MoveTo(5, b.Index + 5);
-				host.Down(5, b.Index + 5);
-				Assert.Equal(bar.Colors.Light.ToArgb(), host.ScreenPixel(5, b.Index).ToArgb());
-				host.Up(5, b.Index + 5);
+				Assert.Equal(Color.Black.ToArgb(), host.ScreenPixel(5, b.HeaderTop).ToArgb());
+				host.MoveTo(5, b.HeaderTop + 5);
+				host.Down(5, b.HeaderTop + 5);
+				Assert.Equal(bar.Colors.Light.ToArgb(), host.ScreenPixel(5, b.HeaderTop).ToArgb());
+				host.Up(5, b.HeaderTop + 5);
 				Assert.True(b.Active);
 
 				bar.Style = CategoryBarStyle.WinXP;
@@ -83,12 +83,12 @@ namespace CategoryBar.Tests
 				using (Bitmap bmp = host.Snapshot())
 				{
 					// Headers are the mask tinted with the face, the open panel with the inside colour
-					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, b.Index + 2).ToArgb());
+					Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Width / 2, b.HeaderTop + 2).ToArgb());
 					Assert.Equal(bar.Colors.Inside.ToArgb(), bmp.GetPixel(a.Bounds.X + 2, a.Bounds.Bottom - 2).ToArgb());
 					// Nothing is painted beside the bar
-					Assert.Equal(host.BackColor.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Right + 20, a.Index + 2).ToArgb());
+					Assert.Equal(host.BackColor.ToArgb(), bmp.GetPixel(bar.PaintRectangle.Right + 20, a.HeaderTop + 2).ToArgb());
 				}
-				host.ClickAt(10, b.Index + 5);
+				host.ClickAt(10, b.HeaderTop + 5);
 				Assert.True(b.Active);
 				Assert.Equal(new[] { CategoryEvent.CategoryChanged }, events.ToArray());
 
