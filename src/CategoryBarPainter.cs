@@ -14,7 +14,7 @@ using DravoTec.WinForms.CategBar.Internal;
 namespace DravoTec.WinForms.CategBar
 {
 	/// <summary>
-	/// The Windows XP painter.
+	/// The Round painter: headers and open panels drawn from the style's tinted segment art.
 	/// </summary>
 	internal sealed class CategoryBarPainter : ICategoryBarPainter, IAmbientNotification
 	{
@@ -115,12 +115,12 @@ namespace DravoTec.WinForms.CategBar
 			categoryBar.state &= ~(CategoryBar.CategoryBarFlags.Tracking | CategoryBar.CategoryBarFlags.ClickPending);
 		}
 
-		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx g, Rectangle cc, Size barSize, ColorButton colors)
+		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx g, Rectangle rect, Size itemSize, ColorButton colors)
 		{
-			return cc;
+			return rect;
 		}
 
-		void ICategoryBarPainter.PaintItem(IGraphicsEx g, Rectangle cc, Rectangle cb, Category category, ColorButton colors, PainterItemStates state, Size arrowsSize)
+		void ICategoryBarPainter.PaintItem(IGraphicsEx g, Rectangle itemRect, Rectangle clientRect, Category category, ColorButton colors, PainterItemStates state, Size itemSize)
 		{
 			bool current = ((state & PainterItemStates.Current) != 0);
 
@@ -129,79 +129,78 @@ namespace DravoTec.WinForms.CategBar
 				if ((renderFlags & RenderFlags.Selected) != 0)
 				{
 					// The active background is grown by the border margins and then pulled up to
-					// the top of cc, so it covers the whole area above the button too.
-					Inflate(ref cb, ref borderMargins, CategoryRefreshFlags.Label | CategoryRefreshFlags.Picture | CategoryRefreshFlags.Selection);
-					int offset = cb.Y - cc.Y;
-					cb.Y -= offset;
-					cb.Height += offset;
+					// the top of itemRect, so it covers the whole area above the button too.
+					Inflate(ref clientRect, ref borderMargins, CategoryRefreshFlags.Label | CategoryRefreshFlags.Picture | CategoryRefreshFlags.Selection);
+					int offset = clientRect.Y - itemRect.Y;
+					clientRect.Y -= offset;
+					clientRect.Height += offset;
 				}
-				segments[0].Paint(g.Graphics, ref cb, categoryBar.Colors.Inside);
+				segments[0].Paint(g.Graphics, ref clientRect, categoryBar.Colors.Inside);
 			}
 
 			if (current && (renderFlags & RenderFlags.Selected) != 0)
-				Deflate(ref cc, ref borderMargins, CategoryRefreshFlags.Label | CategoryRefreshFlags.Picture | CategoryRefreshFlags.Nested);
+				Deflate(ref itemRect, ref borderMargins, CategoryRefreshFlags.Label | CategoryRefreshFlags.Picture | CategoryRefreshFlags.Nested);
 
-			BarSegment[] list = segments;
 			// Segment 1 draws the current category and segment 2 draws every other category.
 			int segmentIndex = current ? 1 : 2;
-			list[segmentIndex].Paint(g.Graphics, ref cc, colors.Face);
-			categoryBar.DrawCategoryText(g, cc, category, colors, false, current);
+			segments[segmentIndex].Paint(g.Graphics, ref itemRect, colors.Face);
+			categoryBar.DrawCategoryText(g, itemRect, category, colors, false, current);
 		}
 
-		int ICategoryBarPainter.PaintSeparator(IGraphicsEx g, ColorButton colors, Rectangle cc, int top, bool vertical)
+		int ICategoryBarPainter.PaintSeparator(IGraphicsEx g, ColorButton colors, Rectangle rect, int top, bool vertical)
 		{
 			int shadowHeight = 1;
 			
 			Pen pen = new Pen(colors.darkerColor);
-			g.DrawLine(Pens.White, cc.X + shadowHeight, top, cc.Right - shadowHeight - 1, top);
+			g.DrawLine(Pens.White, rect.X + shadowHeight, top, rect.Right - shadowHeight - 1, top);
 			top += shadowHeight;
-			g.DrawLine(pen, cc.X, top, cc.Right, top);
+			g.DrawLine(pen, rect.X, top, rect.Right, top);
 			top += shadowHeight;
-			g.DrawLine(Pens.White, cc.X + shadowHeight, top, cc.Right - shadowHeight - 1, top);
+			g.DrawLine(Pens.White, rect.X + shadowHeight, top, rect.Right - shadowHeight - 1, top);
 			pen.Dispose();
 			// Always three lines: a white highlight, a dark line, then another white highlight,
 			// which matches SeparatorSize.
 			return 3;
 		}
 
-		void ICategoryBarPainter.Recalculate(int anyMaxItemHeight, ref PainterSizes sizes)
+		void ICategoryBarPainter.Recalculate(int fontHeight, ref PainterSizes sizes)
 		{
-			BarSegment p = this.segments[2];
+			BarSegment segment = this.segments[2];
 			// Example: an item height of 20, segment bounds Top 3 and Bottom 4, and 1 row give
 			// 20+3+4+2+2 = 31. The result is never smaller than the segment's native height.
-			int height = anyMaxItemHeight + p.bounds.Top + p.bounds.Bottom + 2 * categoryBar.rowCount + 2;
-			sizes.ItemHeight = System.Math.Max(height, p.size.Height);
+			int height = fontHeight + segment.bounds.Top + segment.bounds.Bottom + 2 * categoryBar.rowCount + 2;
+			sizes.ItemHeight = System.Math.Max(height, segment.size.Height);
 		}
 
-		Rectangle ICategoryBarPainter.AdjustRect(PainterRect painterrect, Rectangle cc)
+		Rectangle ICategoryBarPainter.AdjustRect(PainterRect painterRect, Rectangle rect)
 		{
-			switch (painterrect)
+			switch (painterRect)
 			{
 				case PainterRect.Bottom:
 					break;
 				case PainterRect.Child:
-					Deflate(ref cc, ref this.borderMargins, CategoryRefreshFlags.Label | CategoryRefreshFlags.Picture | CategoryRefreshFlags.Selection);
+					Deflate(ref rect, ref this.borderMargins, CategoryRefreshFlags.Label | CategoryRefreshFlags.Picture | CategoryRefreshFlags.Selection);
 					break;
 				case PainterRect.ChildToBorder:
-					cc.X += 1;
-					cc.Width -= 2;
+					rect.X += 1;
+					rect.Width -= 2;
 					break;
 				case PainterRect.Content:
 					break;
 				case PainterRect.Scroll:
-					cc.X -= 1;
-					cc.Y += 2;
-					cc.Height -= 6;
+					rect.X -= 1;
+					rect.Y += 2;
+					rect.Height -= 6;
 					break;
 			}
-			return cc;
+			return rect;
 		}
 
 		Size ICategoryBarPainter.CalcMinSize(IGraphicsEx g, string text, Font font)
 		{
-			Size ans = g.MeasureString(text, font).ToSize();
-			ans.Width += 12;
-			return ans;
+			Size minSize = g.MeasureString(text, font).ToSize();
+			minSize.Width += 12;
+			return minSize;
 		}
 
 		PainterFlags ICategoryBarPainter.Flags
@@ -251,9 +250,8 @@ namespace DravoTec.WinForms.CategBar
 
 			// Cached edge strips hold the previous tint, so they are discarded and rebuilt on the
 			// next paint.
-			BarSegment[] list = this.segments;
-			for (int index = 0; index < list.Length; index++)
-				list[index].ReleaseBitmaps();
+			for (int index = 0; index < segments.Length; index++)
+				segments[index].ReleaseBitmaps();
 		}
 
 		void IDisposable.Dispose()
@@ -352,35 +350,35 @@ namespace DravoTec.WinForms.CategBar
 			internal Rectangle bounds;
 			internal CategoryBarPainter owner;
 			internal int index;
-			internal Bitmap baseImage;
-			internal Bitmap tintedImage;
+			internal Bitmap rightStrip;
+			internal Bitmap leftStrip;
 
 			internal BarSegment(CategoryBarPainter painter)
 			{
 				owner = painter;
 			}
 
-			internal int LoadLayout(ICategoryImageSource bmpRes, int top, Rectangle[] rc, ref int n)
+			internal int LoadLayout(ICategoryImageSource reader, int top, Rectangle[] sourceRects, ref int rectIndex)
 			{
-				index = n;
-				flags = (SegmentOptions)bmpRes.GetCount();
-				size = new Size(bmpRes.GetCount(), bmpRes.GetCount());
-				bounds = CategoryBarPainter.ReadRectangle(bmpRes);
+				index = rectIndex;
+				flags = (SegmentOptions)reader.GetCount();
+				size = new Size(reader.GetCount(), reader.GetCount());
+				bounds = CategoryBarPainter.ReadRectangle(reader);
 				int width = 0;
-				string rcSizes = bmpRes.GetLabel();
-				string[] szStr = rcSizes.Split(',');
+				string sizeList = reader.GetLabel();
+				string[] sizes = sizeList.Split(',');
 				int maxHeight = 0;
-				CultureInfo ci = CultureInfo.InvariantCulture;
+				CultureInfo culture = CultureInfo.InvariantCulture;
 				int j = 0;
 				while (j < 16)
 				{
-					int w = int.Parse(szStr[j], ci), h = int.Parse(szStr[j + 1], ci);
+					int w = int.Parse(sizes[j], culture), h = int.Parse(sizes[j + 1], culture);
 
-					rc[n] = new Rectangle(width, top, w, h);
+					sourceRects[rectIndex] = new Rectangle(width, top, w, h);
 					width += w;
 					maxHeight = System.Math.Max(maxHeight, h);
 					j += 2;
-					n++;
+					rectIndex++;
 				}
 				top += maxHeight;
 				return maxHeight;
@@ -476,18 +474,17 @@ namespace DravoTec.WinForms.CategBar
 				}
 
 				Bitmap tile;
-				if (this.baseImage != null)
+				if (this.rightStrip != null)
 				{
-					// The left-edge strip is kept in tintedImage and the right-edge strip in
-					// baseImage; the right strip's x is shifted left by its width because
-					// DrawImageUnscaled ignores the Right anchor.
+					// The right strip's x is shifted left by its width because DrawImageUnscaled
+					// ignores the Right anchor.
 					if ((anchor & SegmentAnchor.Right) == 0)
 					{
-						tile = this.tintedImage;
+						tile = this.leftStrip;
 					}
 					else
 					{
-						tile = this.baseImage;
+						tile = this.rightStrip;
 						x -= tile.Width;
 					}
 				}
@@ -503,11 +500,11 @@ namespace DravoTec.WinForms.CategBar
 
 					if ((anchor & SegmentAnchor.Right) == 0)
 					{
-						this.tintedImage = tile;
+						this.leftStrip = tile;
 					}
 					else
 					{
-						this.baseImage = tile;
+						this.rightStrip = tile;
 						x -= tile.Width;
 					}
 				}
@@ -540,29 +537,29 @@ namespace DravoTec.WinForms.CategBar
 				if ((anchor & SegmentAnchor.Bottom) != 0)
 					y -= sourceHeight;
 
-				Rectangle cc = new Rectangle(x, y, width, height);
+				Rectangle target = new Rectangle(x, y, width, height);
 				// The tinted mask goes first, then the untinted border bitmap is laid over it. The
-				// clip keeps the tiled mask inside cc, where Mono's GDI+ tiles it beyond.
+				// clip keeps the tiled mask inside target, where Mono's GDI+ tiles it beyond.
 				Region clip = gr.Clip;
-				gr.SetClip(cc, CombineMode.Intersect);
-				gr.DrawImage(this.owner.maskImage, cc, source.X, source.Y, sourceWidth, sourceHeight, GraphicsUnit.Pixel, attributes);
+				gr.SetClip(target, CombineMode.Intersect);
+				gr.DrawImage(this.owner.maskImage, target, source.X, source.Y, sourceWidth, sourceHeight, GraphicsUnit.Pixel, attributes);
 				gr.Clip = clip;
 				clip.Dispose();
-				gr.DrawImage(this.owner.borderImage, cc, source.X, source.Y, sourceWidth, sourceHeight, GraphicsUnit.Pixel);
+				gr.DrawImage(this.owner.borderImage, target, source.X, source.Y, sourceWidth, sourceHeight, GraphicsUnit.Pixel);
 				return new Size(sourceWidth, sourceHeight);
 			}
 
 			internal void ReleaseBitmaps()
 			{
-				if (this.baseImage != null)
+				if (this.rightStrip != null)
 				{
-					this.baseImage.Dispose();
-					this.baseImage = null;
+					this.rightStrip.Dispose();
+					this.rightStrip = null;
 				}
-				if (this.tintedImage != null)
+				if (this.leftStrip != null)
 				{
-					this.tintedImage.Dispose();
-					this.tintedImage = null;
+					this.leftStrip.Dispose();
+					this.leftStrip = null;
 				}
 			}
 		}

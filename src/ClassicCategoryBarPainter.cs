@@ -51,17 +51,17 @@ namespace DravoTec.WinForms.CategBar
 			return client;
 		}// function PaintExternal
 
-		void ICategoryBarPainter.PaintItem(IGraphicsEx g, Rectangle rcClient, Rectangle rcNotClient, Category item, ColorButton colors, PainterItemStates state, Size size)
+		void ICategoryBarPainter.PaintItem(IGraphicsEx g, Rectangle rcItem, Rectangle rcClient, Category item, ColorButton colors, PainterItemStates state, Size size)
 		{
-			Rectangle rcNotPicture=rcClient;
+			Rectangle rcPicture=rcItem;
 			// The tab shape starts 8 pixels below the item top; the icon is still placed against
 			// the unshifted rectangle.
-			rcClient.Y+=ItemGap; rcClient.Height-=ItemGap;
+			rcItem.Y+=ItemGap; rcItem.Height-=ItemGap;
 
 			Brush brush;
 			Color colFace, colBorder;
 			bool border;
-			Point[] arb;
+			Point[] tab;
 			int xPicture;
 			if((state&PainterItemStates.HotTrack)!=0) {
 				// The hot-track face is computed once on first use and cached until the painter is
@@ -81,25 +81,25 @@ namespace DravoTec.WinForms.CategBar
 
 			// Six points give a tab with its two top corners cut by 2 pixels, leaving the bottom
 			// edge square.
-			arb=new Point[6];
-			arb[0]=new Point(rcClient.X, rcClient.Y+2);
-			arb[1]=new Point(rcClient.X, rcClient.Bottom);
-			arb[2]=new Point(rcClient.Right, rcClient.Bottom);
-			arb[3]=new Point(rcClient.Right, rcClient.Y+2);
-			arb[4]=new Point(rcClient.Right-2, rcClient.Y);
-			arb[5]=new Point(rcClient.Left+2, rcClient.Y);
+			tab=new Point[6];
+			tab[0]=new Point(rcItem.X, rcItem.Y+2);
+			tab[1]=new Point(rcItem.X, rcItem.Bottom);
+			tab[2]=new Point(rcItem.Right, rcItem.Bottom);
+			tab[3]=new Point(rcItem.Right, rcItem.Y+2);
+			tab[4]=new Point(rcItem.Right-2, rcItem.Y);
+			tab[5]=new Point(rcItem.Left+2, rcItem.Y);
 
 			// A gradient is used only for unbordered items whose face and border colors differ.
 			if(border || colFace==colBorder) {
 				brush=new SolidBrush(colFace);
 			}else{
-				brush=new LinearGradientBrush(rcClient, colFace, colBorder, LinearGradientMode.Horizontal);
+				brush=new LinearGradientBrush(rcItem, colFace, colBorder, LinearGradientMode.Horizontal);
 			}// if else
-			g.FillPolygon(brush, arb);
+			g.FillPolygon(brush, tab);
 			brush.Dispose();
 			if(border) {
 				Pen pen=new Pen(colBorder);
-				g.DrawPolygon(pen, arb);
+				g.DrawPolygon(pen, tab);
 				pen.Dispose();
 			}// if
 
@@ -107,25 +107,25 @@ namespace DravoTec.WinForms.CategBar
 			// Icons come from one strip of 32-pixel cells, so picture index 3 is read from x=96;
 			// the current item skips it when its client paints its own icon.
 			if(bar.ImageBig!=null && item.Picture!=-1 && (!current || item.Client==null || (item.Client.Flags&CategoryFlags.PaintIcon)==0)) {
-				g.Graphics.DrawImage(bar.ImageBig, new Rectangle(rcNotPicture.X+3, rcNotPicture.Y, PictureSize, PictureSize), item.Picture*PictureSize, 0, PictureSize, PictureSize, GraphicsUnit.Pixel);
+				g.Graphics.DrawImage(bar.ImageBig, new Rectangle(rcPicture.X+3, rcPicture.Y, PictureSize, PictureSize), item.Picture*PictureSize, 0, PictureSize, PictureSize, GraphicsUnit.Pixel);
 				// Text starts 36 pixels in past an icon, or 8 pixels in when none is drawn.
 				xPicture=PictureWidth;
 			}else{
 				xPicture=ItemGap;
 			}// if else
 
-			rcClient.X+=xPicture;
-			rcClient.Width-=xPicture;
-			bar.DrawCategoryText(g, rcClient, item, colors, false, current);
+			rcItem.X+=xPicture;
+			rcItem.Width-=xPicture;
+			bar.DrawCategoryText(g, rcItem, item, colors, false, current);
 
 			if((state&PainterItemStates.Active)!=0) {
 				Pen pen=new Pen(borderColor);
-				// For the active item the non-client rectangle is grown by one pixel and outlined
+				// For the active item the client rectangle is grown by one pixel and outlined
 				// on left, bottom and right only.
-				rcNotClient.Inflate(1, 1);
-				g.DrawLine(pen, rcNotClient.X, rcNotClient.Y, rcNotClient.X, rcNotClient.Bottom);
-				g.DrawLine(pen, rcNotClient.X, rcNotClient.Bottom, rcNotClient.Right, rcNotClient.Bottom);
-				g.DrawLine(pen, rcNotClient.Right, rcNotClient.Y, rcNotClient.Right, rcNotClient.Bottom);
+				rcClient.Inflate(1, 1);
+				g.DrawLine(pen, rcClient.X, rcClient.Y, rcClient.X, rcClient.Bottom);
+				g.DrawLine(pen, rcClient.X, rcClient.Bottom, rcClient.Right, rcClient.Bottom);
+				g.DrawLine(pen, rcClient.Right, rcClient.Y, rcClient.Right, rcClient.Bottom);
 				pen.Dispose();
 			}// if
 		}// function PaintItem
@@ -138,9 +138,9 @@ namespace DravoTec.WinForms.CategBar
 			return 1;
 		}// function PaintSeparator
 
-		void ICategoryBarPainter.Recalculate(int dpi, ref PainterSizes sizes)
+		void ICategoryBarPainter.Recalculate(int fontHeight, ref PainterSizes sizes)
 		{
-			// Item height and extra space are fixed values that do not change with dpi.
+			// Item height and extra space are fixed values that do not change with the font height.
 			sizes.ItemHeight=34;
 			sizes.ExtraSpace=2;
 		}// function Recalculate
@@ -214,20 +214,20 @@ namespace DravoTec.WinForms.CategBar
 			bar.BorderGaps=savedGaps;
 		}// function RestoreCategoryBar
 
-		void IAmbientNotification.UpdateColors(IAmbientDisplay ctl)
+		void IAmbientNotification.UpdateColors(IAmbientDisplay ambient)
 		{
-			ApplyColors(ctl);
+			ApplyColors(ambient);
 		}// function UpdateColors
 
-		private void ApplyColors(IAmbientDisplay ctl)
+		private void ApplyColors(IAmbientDisplay ambient)
 		{
-			Color sc, bc, tc;
-			// With a null ctl the system Control, its dark shade and ControlText are used.
-			ControlColorHelper.ReadAmbientColors(ctl, out sc, out bc, out tc);
-			Color sm=ControlColorHelper.LightColor(sc);
+			Color surface, border, text;
+			// With a null ambient the system Control, its dark shade and ControlText are used.
+			ControlColorHelper.ReadAmbientColors(ambient, out surface, out border, out text);
+			Color light=ControlColorHelper.LightColor(surface);
 
-			borderColor=bc;
-			normalBorder=bc;
+			borderColor=border;
+			normalBorder=border;
 			hiliteColor=Color.White;
 			normalBorderVisible=true;
 
@@ -237,19 +237,19 @@ namespace DravoTec.WinForms.CategBar
 				bar.Colors.ActiveText=Color.White;
 			}
 			if((savedColors.Flags&CategoryVisualEffects.Text2)==0) {
-				bar.Colors.Text=tc;
+				bar.Colors.Text=text;
 			}
 			if((savedColors.Flags&CategoryVisualEffects.Inside2)==0) {
-				bar.Colors.Inside=sm;
+				bar.Colors.Inside=light;
 			}
 			if((savedColors.Flags&CategoryVisualEffects.Plain)==0) {
-				bar.Colors.Face=sm;
+				bar.Colors.Face=light;
 			}
 			if((savedColors.Flags&CategoryVisualEffects.ActiveFace2)==0) {
-				bar.Colors.ActiveFace=bc;
+				bar.Colors.ActiveFace=border;
 			}
 			if((savedColors.Flags&CategoryVisualEffects.Dark2)==0) {
-				bar.Colors.Dark=bc;
+				bar.Colors.Dark=border;
 			}
 			bar.Colors.Flags=savedColors.Flags;
 		}// function ApplyColors
@@ -267,11 +267,11 @@ namespace DravoTec.WinForms.CategBar
 			bitmap.Dispose();
 		}// function FillActiveGradient
 
-		private Color GetPixel(Graphics g, Bitmap bitmap, int tp, Color color)
+		private Color GetPixel(Graphics g, Bitmap bitmap, int alpha, Color color)
 		{
 			// The pixel is reset to white on every call so earlier blends do not accumulate.
 			bitmap.SetPixel(0, 0, Color.White);
-			SolidBrush brush=new SolidBrush(Color.FromArgb(tp, (int)color.R, (int)color.G, (int)color.B));
+			SolidBrush brush=new SolidBrush(Color.FromArgb(alpha, color.R, color.G, color.B));
 			g.FillRectangle(brush, 0, 0, 1, 1);
 			brush.Dispose();
 			return bitmap.GetPixel(0, 0);
@@ -279,30 +279,27 @@ namespace DravoTec.WinForms.CategBar
 
 		private Color KnownColorToColor(Color color)
 		{
-			int r=color.R;
-			int g=color.G;
-			int b=color.B;
-			return Color.FromArgb(r, g, b);
+			return Color.FromArgb(color.R, color.G, color.B);
 		}// function KnownColorToColor
 
 		private void DrawAmbientCorner(IGraphicsEx g, Brush brush, int x, int y, bool inverse)
 		{
-			int q_x=x;
-			int q_y=x;
+			int horizontalX=x;
+			int verticalX=x;
 			if(inverse) {
-				q_y--;
-				q_x-=2;
+				verticalX--;
+				horizontalX-=2;
 			}// if
-			g.FillRectangle(brush, q_x, y, 2, 1);
-			g.FillRectangle(brush, q_y, y, 1, 2);
+			g.FillRectangle(brush, horizontalX, y, 2, 1);
+			g.FillRectangle(brush, verticalX, y, 1, 2);
 		}// function DrawAmbientCorner
 
-		#region // IDisposable // _/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/
+		#region IDisposable
 		void System.IDisposable.Dispose()
 		{
 		}// function System.IDisposable.Dispose
 
-		#endregion //
+		#endregion
 
 
 	}// class

@@ -296,7 +296,7 @@ namespace DravoTec.WinForms.CategBar
 		}
 		#endregion
 		#region ICategoryBarPainter implementation
-		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx gr, Rectangle rect, Size iconsSize, ColorButton clrs)
+		Rectangle ICategoryBarPainter.PaintExternal(IGraphicsEx gr, Rectangle rect, Size itemSize, ColorButton clrs)
 		{
 			// Widening by one pixel lets the item's right border line fall inside the area that
 			// gets painted.
@@ -304,7 +304,7 @@ namespace DravoTec.WinForms.CategBar
 			return rect;
 		}
 
-		void ICategoryBarPainter.PaintItem(IGraphicsEx gr, Rectangle itemRect, Rectangle textRect, Category chld, ColorButton clrs, PainterItemStates itemStates, Size iconSize)
+		void ICategoryBarPainter.PaintItem(IGraphicsEx gr, Rectangle itemRect, Rectangle clientRect, Category category, ColorButton clrs, PainterItemStates itemStates, Size itemSize)
 		{
 			bool bIsCurrent;
 			CategoryPartMask paintFlags = CategoryPartMask.Left2 | CategoryPartMask.Top2 | CategoryPartMask.Right2 | CategoryPartMask.Bottom2 | CategoryPartMask.Selected2;
@@ -318,17 +318,17 @@ namespace DravoTec.WinForms.CategBar
 				paintFlags |= CategoryPartMask.Active2;
 				bIsCurrent = true;
 			}
-			// When the item above is active, only the bottom edge of a strip as wide as the icon
+			// When the item above is active, only the bottom edge of a strip as wide as the item
 			// is redrawn in the row above, so the separation line between the two stays visible.
 			if ((itemStates & PainterItemStates.PrevActive) != 0)
 			{
 				Rectangle prevRect = itemRect;
 				prevRect.Offset(0, -itemRect.Height);
-				prevRect.Width = iconSize.Width;
+				prevRect.Width = itemSize.Width;
 				clrs.PaintButtonFace(gr, ref prevRect, _cb.buttonEdges, CategoryPartMask.Bottom2);
 			}
 			clrs.PaintButtonFace(gr, ref itemRect, _cb.buttonEdges, paintFlags);
-			_cb.DrawCategoryText(gr, itemRect, chld, clrs, false, bIsCurrent);
+			_cb.DrawCategoryText(gr, itemRect, category, clrs, false, bIsCurrent);
 		}
 
         int ICategoryBarPainter.PaintSeparator(IGraphicsEx gr, ColorButton clrs, Rectangle rectSep, int iPos, bool bNextActive)
@@ -347,9 +347,9 @@ namespace DravoTec.WinForms.CategBar
 			sizes.ItemHeight = iItemTextHeight + 2 * _cb.rowCount + 2;
 		}
 
-		Rectangle ICategoryBarPainter.AdjustRect(PainterRect noPainterRect, Rectangle rect)
+		Rectangle ICategoryBarPainter.AdjustRect(PainterRect painterRect, Rectangle rect)
 		{
-			switch (noPainterRect)
+			switch (painterRect)
 			{
 				case PainterRect.Scroll:
 					// The scroll area moves up one pixel so it overlaps the item border; the
