@@ -10,7 +10,7 @@ namespace DravoTec.WinForms.CategBar
 	/// </summary>
 	internal class ControlColorHelper
 	{
-		#region // CreateColorsButton // _/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/
+		#region Shades and ambient colors
 		internal static Color DarkColor(Color face)
 		{
 			return ControlPaint.Dark(face);
@@ -31,50 +31,50 @@ namespace DravoTec.WinForms.CategBar
 			return ControlPaint.LightLight(face);
 		}// function LightLightColor
 
-		internal static void ReadAmbientColors(DravoTec.WinForms.Internal.IAmbientDisplay ctl, out Color sc, out Color oc, out Color tc)
+		internal static void ReadAmbientColors(DravoTec.WinForms.Internal.IAmbientDisplay ambient, out Color surface, out Color border, out Color text)
 		{
 			// Without an ambient source the system Control and ControlText colors are used and the
 			// border is the dark shade of Control.
-			if(ctl==null) {
-				sc=Color.FromKnownColor(KnownColor.Control);
-				oc=DarkColor(sc);
-				tc=Color.FromKnownColor(KnownColor.ControlText);
+			if(ambient==null) {
+				surface=Color.FromKnownColor(KnownColor.Control);
+				border=DarkColor(surface);
+				text=Color.FromKnownColor(KnownColor.ControlText);
 			}else{
-				sc=ctl.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Surface);
-				oc=ctl.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Border);
-				tc=ctl.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Text);
+				surface=ambient.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Surface);
+				border=ambient.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Border);
+				text=ambient.GetElementColor(DravoTec.WinForms.Internal.ElementColor.Text);
 			}// if else
 		}// function ReadAmbientColors
 
-		#endregion //
-		#region // SetDefaultColorsSchema // _/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/_/
+		#endregion
+		#region Button colors
 		/// <summary>
 		/// Copies ambient colors into colors except for those flagged in ambientColors, then gives
 		/// colors the same flags.
 		/// </summary>
 		internal static void ApplyAmbientToButton(DravoTec.WinForms.Internal.IAmbientDisplay ambient, ColorButton colors, ColorButton ambientColors)
 		{
-			Color sc, bc, tc;
-			ReadAmbientColors(ambient, out sc, out bc, out tc);
-			Color lc=LightColor(sc);
+			Color surface, border, text;
+			ReadAmbientColors(ambient, out surface, out border, out text);
+			Color light=LightColor(surface);
 
 			if((ambientColors.Flags&CategoryVisualEffects.Plain)==0) {
-				colors.Face=sc;
+				colors.Face=surface;
 			}
 			if((ambientColors.Flags&CategoryVisualEffects.ActiveFace2)==0) {
-				colors.ActiveFace=sc;
+				colors.ActiveFace=surface;
 			}
 			if((ambientColors.Flags&CategoryVisualEffects.Dark2)==0) {
-				colors.Dark=bc;
+				colors.Dark=border;
 			}
 			if((ambientColors.Flags&CategoryVisualEffects.Light2)==0) {
-				colors.Light=lc;
+				colors.Light=light;
 			}
 			if((ambientColors.Flags&CategoryVisualEffects.Text2)==0) {
-				colors.Text=tc;
+				colors.Text=text;
 			}
 			if((ambientColors.Flags&CategoryVisualEffects.ActiveText2)==0) {
-				colors.ActiveText=tc;
+				colors.ActiveText=text;
 			}
 			colors.Flags=ambientColors.Flags;
 		}// function ApplyAmbientToButton
@@ -83,21 +83,21 @@ namespace DravoTec.WinForms.CategBar
 		{
 			// Flags are read from the destination, so colors it marks as user-set keep their
 			// values.
-			CategoryVisualEffects a_flags=dstColors.Flags;
-			if((a_flags&CategoryVisualEffects.Plain)==0) {
+			CategoryVisualEffects flags=dstColors.Flags;
+			if((flags&CategoryVisualEffects.Plain)==0) {
 				dstColors.Face=srcColors.Face;
 			}
-			if((a_flags&CategoryVisualEffects.ActiveFace2)==0) {
+			if((flags&CategoryVisualEffects.ActiveFace2)==0) {
 				dstColors.ActiveFace=srcColors.ActiveFace;
 			}
-			if((a_flags&CategoryVisualEffects.Dark2)==0) {
+			if((flags&CategoryVisualEffects.Dark2)==0) {
 				dstColors.Dark=srcColors.Dark;
 			}
-			if((a_flags&CategoryVisualEffects.Light2)==0) {
+			if((flags&CategoryVisualEffects.Light2)==0) {
 				dstColors.Light=srcColors.Light;
 			}
-			dstColors.Flags=a_flags;
+			dstColors.Flags=flags;
 		}// function CopyButtonColors
-		#endregion //
+		#endregion
 	}// class
 }// namespace

@@ -38,11 +38,9 @@ namespace DravoTec.WinForms.CategBar
 
 		private static string MakeResourceName(string resourceName)
 		{
-			// A value of CategoryPartMask is used only to obtain that enum's namespace, so
-			// resource names are qualified with the same namespace.
-			CategoryPartMask type_retriever=0;
-			Type type=type_retriever.GetType();
-			return type.Namespace+"."+resourceName;
+			// CategoryPartMask is used only to obtain that enum's namespace, so resource names are
+			// qualified with the same namespace.
+			return typeof(CategoryPartMask).Namespace+"."+resourceName;
 		}// function MakeResourceName
 
 		private static ResourceManager CreateResourceManager(string resourceName)
@@ -73,11 +71,11 @@ namespace DravoTec.WinForms.CategBar
 		/// </summary>
 		bool ICategoryImageSource.HasLabel(string resourceID)
 		{
-			string offset=(string) resources.GetObject(resourceID, true);
-			if(offset==null) {
+			string encoded=(string) resources.GetObject(resourceID, true);
+			if(encoded==null) {
 				return false;
 			}
-			data=Convert.FromBase64String(offset);
+			data=Convert.FromBase64String(encoded);
 			MemoryStream ms=new MemoryStream(data, false);
 			reader=new BinaryReader(ms);
 			return true;
