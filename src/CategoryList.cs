@@ -56,7 +56,7 @@ namespace DravoTec.WinForms.CategBar
       this.paint = new CategoryPaint(this, CategoryListMode.IconView);
       this.paint.linkColor = Color.Blue;
       this.selectedIndex = -1;
-      this.scrollBar = new EmbeddedScrollBar((IScrollBarContainer) this);
+      this.scrollBar = new EmbeddedScrollBar(this);
     }
 
     public Image ImageBig
@@ -259,7 +259,7 @@ namespace DravoTec.WinForms.CategBar
       }
     }
 
-    void ICategory.Activate(ICategoryBar bar, CategoryStates states, bool active)
+    void ICategory.Activate(ICategoryBar bar, CategoryStates states, bool user)
     {
       this.categoryBar = bar;
       if ((states & CategoryStates.Added) == 0)
@@ -342,14 +342,14 @@ namespace DravoTec.WinForms.CategBar
 
     Size ICategory.CalcMinSize(IGraphicsEx graphics)
     {
-      Size size1 = new Size(0, 0);
+      Size minSize = new Size(0, 0);
       Font font = this.Font;
       foreach (ICategoryObject item in this.items)
       {
-        Size size2 = item.CalcMinSize(graphics, font, item.Text);
-        size1.Width = Math.Max(size1.Width, size2.Width);
+        Size itemSize = item.CalcMinSize(graphics, font, item.Text);
+        minSize.Width = Math.Max(minSize.Width, itemSize.Width);
       }
-      return size1;
+      return minSize;
     }
 
     ICategoryBarPainter ICategory.Painter
@@ -427,11 +427,9 @@ namespace DravoTec.WinForms.CategBar
         this.categoryBar.CaptureChild(true, this.ownerCategory);
         return true;
       }
-      int x = e.X;
-      int y = e.Y;
       int itemTop;
       CategoryItem.Click click;
-      int index = this.DetectItemAt(x, y, this.items, this.scrollPosition, this.paint, out itemTop, out click);
+      int index = this.DetectItemAt(e.X, e.Y, this.items, this.scrollPosition, this.paint, out itemTop, out click);
       if (index == -1)
         return false;
       if (e.Button == MouseButtons.Left)
@@ -444,7 +442,7 @@ namespace DravoTec.WinForms.CategBar
           // no release action follows.
           case CategoryItem.Click.Plus:
           case CategoryItem.Click.Children:
-            categoryItem.HandleClick(new Point(x, y), itemTop, click, this.paint);
+            categoryItem.HandleClick(new Point(e.X, e.Y), itemTop, click, this.paint);
             return false;
           case CategoryItem.Click.Check:
             this.checkClicked = true;
@@ -627,7 +625,7 @@ namespace DravoTec.WinForms.CategBar
         this.PaintItem(graphicsEx, index, top, true, paintFlags);
       }
       this.paint.EndPaint(graphicsEx);
-      ((IDisposable) graphicsEx).Dispose();
+      graphicsEx.Dispose();
       this.hotIndex = index;
       this.hotTop = top;
     }
@@ -696,10 +694,10 @@ namespace DravoTec.WinForms.CategBar
     /// </summary>
     internal IUIPaint GetPaint(bool small)
     {
-      IUIPaint iuipaint = small ? this.paintSmall : this.paintBig;
-      if (iuipaint == null && this.categoryBar != null)
-        iuipaint = small ? this.categoryBar.UIPaintSmall : this.categoryBar.UIPaintBig;
-      return iuipaint;
+      IUIPaint uiPaint = small ? this.paintSmall : this.paintBig;
+      if (uiPaint == null && this.categoryBar != null)
+        uiPaint = small ? this.categoryBar.UIPaintSmall : this.categoryBar.UIPaintBig;
+      return uiPaint;
     }
 
     internal void UpdateScrollBarVisibility()
@@ -731,13 +729,13 @@ namespace DravoTec.WinForms.CategBar
       // A list that is not open in a bar has nothing on screen to invalidate.
       if (!invalidate || this.categoryBar == null)
         return;
-      this.InvalidateItem((CategoryItem) null, true, true, 0);
+      this.InvalidateItem(null, true, true, 0);
     }
 
     internal void RecalculateItems(bool force)
     {
-      IUIPaint iuipaint = this.GetPaint((this.paint.stateFlags & CategoryPaint.Flags.ImgSmall) != 0);
-      this.paint.Recalculate(iuipaint, this.Font, force);
+      IUIPaint uiPaint = this.GetPaint((this.paint.stateFlags & CategoryPaint.Flags.ImgSmall) != 0);
+      this.paint.Recalculate(uiPaint, this.Font, force);
       this.ItemHeight = this.paint.itemHeight;
     }
 
@@ -763,11 +761,11 @@ namespace DravoTec.WinForms.CategBar
         // scrollMax counts whole rows that can scroll out of view. Example: 10 rows of 20 px in a
         // 150 px area gives ceil((200-150)/20) = 3. scrollRatio is 150/200 = 0.75, the share of
         // the content that is visible.
-        this.scrollMax = (int) Math.Ceiling((double) (totalHeight - bounds.Height) / (double) this.paint.itemHeight);
+        this.scrollMax = (int) Math.Ceiling((double) (totalHeight - bounds.Height) / this.paint.itemHeight);
         // The position is clamped so that a grown area or a removed item cannot leave the view
         // scrolled past the last row.
         this.scrollPosition = Math.Min(this.scrollPosition, this.scrollMax);
-        this.scrollRatio = (double) bounds.Height / (double) totalHeight;
+        this.scrollRatio = (double) bounds.Height / totalHeight;
         this.scrollBar.Initialize(bounds.Height, this.scrollRatio, this.scrollMax, EmbeddedScrollBar.Flags.TabBottom | EmbeddedScrollBar.Flags.Left);
         // The return value is the scroll bar width in pixels, the same 8 that PaintScrollBar uses.
         // It is 0 when everything fits and the position resets to the top.
