@@ -572,10 +572,10 @@ namespace DravoTec.WinForms.CategBar
 		//   state:
 		//     The current state of the category client.
 		//
-		//   start:
-		//     False if the category bar is disposed or the client activated.
+		//   user:
+		//     True when the change comes from user input.
 		//
-		void ICategory.Activate(ICategoryBar categoryBar, CategoryStates state, bool start)
+		void ICategory.Activate(ICategoryBar categoryBar, CategoryStates state, bool user)
 		{
 			// Activation creates the control once and then reuses it, re-attaching it to the bar's
 			// control when it was detached from its parent.

@@ -273,7 +273,7 @@ namespace DravoTec.WinForms.CategBar
 			return paint.itemHeight;
 		}
 
-		protected internal virtual int Paint (IGraphicsEx gx, Point pt, int nItem, bool link, CategoryPaint catPaint, ColorButton clrButton, CategoryPaint.PaintFlags paintFlags)
+		protected internal virtual int Paint (IGraphicsEx gx, Point pt, int nItem, bool hot, CategoryPaint catPaint, ColorButton clrButton, CategoryPaint.PaintFlags paintFlags)
 		{
 			Size size;
 
@@ -337,7 +337,7 @@ namespace DravoTec.WinForms.CategBar
 					gx.FillRectangle (catPaint.backBrush, rc);
 
 				// text color
-				if (link && (catPaint.stateFlags & CategoryPaint.Flags.LinkText) != 0)
+				if (hot && (catPaint.stateFlags & CategoryPaint.Flags.LinkText) != 0)
 					foreBrush = new SolidBrush (catPaint.linkColor);
 				else
 					foreBrush = catPaint.textBrush;

@@ -23,17 +23,17 @@ namespace DravoTec.WinForms.CategBar
 			this.Entries = new ArrayList(4);
 		}
 
-		/// <param name="dad">Speficies the parent item.</param>
+		/// <param name="parent">Speficies the parent item.</param>
 		/// <summary>
 		/// Creates a new CategoryItems.
 		/// </summary>
-		public CategoryItems(CategoryItem dad) : this()
+		public CategoryItems(CategoryItem parent) : this()
 		{
-			this.ParentItem = dad;
+			this.ParentItem = parent;
 			// Without a parent item, ParentList stays unset.
-			if (dad != null)
+			if (parent != null)
 			{
-				this.ParentList = dad.OwnerList;
+				this.ParentList = parent.OwnerList;
 			}
 		}
 
@@ -161,15 +161,15 @@ namespace DravoTec.WinForms.CategBar
 		/// </summary>
 		public int FindText(string text)
 		{
-			int num = 0;
-			foreach (CategoryItem category in this.Entries)
+			int index = 0;
+			foreach (CategoryItem item in this.Entries)
 			{
 				// The comparison is case-sensitive, and the first match wins when labels repeat.
-				if (category.Text == text)
+				if (item.Text == text)
 				{
-					return num;
+					return index;
 				}
-				num++;
+				index++;
 			}
 			return -1;
 		}

@@ -16,7 +16,7 @@ namespace DravoTec.WinForms.CategBar.Internal
 	public sealed class CategoryPaint
 	{
 		int imgTextGap;
-		int textMinWidth;
+		int textCenterFactor;
 
 		/// <summary>
 		/// The constructor marks the layout dirty, so NeedsRecalc is true until Recalculate runs
@@ -193,12 +193,12 @@ namespace DravoTec.WinForms.CategBar.Internal
 		/// </summary>
 		public Flags ModeToFlags (CategoryListMode mode)
 		{
-			Flags[] mf =
+			Flags[] modeFlags =
 			{
 				Flags.ImgSmall,		// List
 				Flags.TextCenterX | Flags.ImgCenterX | Flags.TextImgY	// Icon
 			};
-			return mf[(int)mode];
+			return modeFlags[(int)mode];
 		}
 
 		/// <summary>
@@ -272,14 +272,14 @@ namespace DravoTec.WinForms.CategBar.Internal
 
 			if ((stateFlags & Flags.TextCenterX) != 0)
 			{
-				// textMinWidth acts as a 0 or 1 factor in GetTextRect, shifting text left by half
-				// its width only when centered.
-				textMinWidth = 1;
+				// textCenterFactor is 0 or 1 in GetTextRect, shifting text left by half its width
+				// only when centered.
+				textCenterFactor = 1;
 				textSpot.X = itemRect.Width / 2;
 			}
 			else
 			{
-				textMinWidth = 0;
+				textCenterFactor = 0;
 				textSpot.X = imageSize.Width + imageSpot.X;
 			}
 
@@ -288,16 +288,16 @@ namespace DravoTec.WinForms.CategBar.Internal
 			else
 				textSpot.Y = Math.Max (0, (itemHeight - fontHeight) / 2);
 
-			reSpot = textSpot;
+			checkedTextSpot = textSpot;
 
 			if ((stateFlags & Flags.TextCenterX) != 0)
-				stringSpot = new Point (0, textSpot.Y);
+				checkSpot = new Point (0, textSpot.Y);
 			else
 			{
-				stringSpot = textSpot;
+				checkSpot = textSpot;
 				// In list view text is moved 13 pixels right to leave room for the 10 pixel check
 				// box plus gaps when an item has one.
-				reSpot.X += 13;
+				checkedTextSpot.X += 13;
 			}
 
 			// interGap is added last so the image and text positions above are not shifted by it.
@@ -326,8 +326,8 @@ namespace DravoTec.WinForms.CategBar.Internal
 			if ((stateFlags & Flags.TextCenterX) == 0)
 
 				return new Rectangle (
-					point.X + stringSpot.X + 2, 
-					point.Y + stringSpot.Y + 1, 
+					point.X + checkSpot.X + 2, 
+					point.Y + checkSpot.Y + 1, 
 					10,
 					10
 					);
@@ -351,8 +351,8 @@ namespace DravoTec.WinForms.CategBar.Internal
 			int x, y;
 			if ((item.StateBits & CategoryItem.Flags.CheckBox) != 0 && (stateFlags & Flags.TextCenterX) == 0)
 			{
-				x = pt.X + reSpot.X;
-				y = pt.Y + reSpot.Y;
+				x = pt.X + checkedTextSpot.X;
+				y = pt.Y + checkedTextSpot.Y;
 			}
 			else
 			{
@@ -360,9 +360,9 @@ namespace DravoTec.WinForms.CategBar.Internal
 				y = pt.Y + textSpot.Y;
 			}
 
-			// Width times textMinWidth over two is 0 in list view; in icon view a 40 wide text is
-			// moved 20 left of the center.
-			return new Rectangle (x - item.TextWidth * textMinWidth / 2, y, item.TextWidth, fontHeight);
+			// Width times textCenterFactor over two is 0 in list view; in icon view a 40 wide text
+			// is moved 20 left of the center.
+			return new Rectangle (x - item.TextWidth * textCenterFactor / 2, y, item.TextWidth, fontHeight);
 		}
 
 		public bool NeedsRecalc
@@ -449,8 +449,8 @@ namespace DravoTec.WinForms.CategBar.Internal
 
 		private Point textSpot;
 		private Point imageSpot;
-		private Point stringSpot;
-		private Point reSpot;
+		private Point checkSpot;
+		private Point checkedTextSpot;
 
 		internal int fontHeight;
 		internal Size imageSize;

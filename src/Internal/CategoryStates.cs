@@ -5,7 +5,7 @@ using CBI = DravoTec.WinForms.CategBar.Internal;
 
 namespace DravoTec.WinForms.CategBar.Internal
 {
-	#region CategoryItems enum
+	#region CategoryStates enum
 
 	/// <summary>
 	/// Summary of CategoryStates.
