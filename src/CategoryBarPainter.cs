@@ -71,17 +71,17 @@ namespace DravoTec.WinForms.CategBar
 			categoryBar = categBar;
 
 			ICategoryImageSource reader = new ResourceStreamReader("Res.", style.ToString());
-			reader.HasLabel("Border.txt");
+			reader.OpenData("Border.txt");
 			borderImage = reader.LoadImage("Border.bmp");
 			maskImage = reader.LoadImage("Mask.bmp");
 			maskImage.MakeTransparent(Color.Black);
 
 			// The values must be read in exactly this order, because the reader hands out numbers
 			// sequentially from Border.txt.
-			renderFlags = (RenderFlags) reader.GetCount();
+			renderFlags = (RenderFlags) reader.ReadNumber();
 			borderMargins = ReadRectangle(reader);
-			int borderGap = reader.GetCount();
-			Size buttonGap = new Size(reader.GetCount(), reader.GetCount());
+			int borderGap = reader.ReadNumber();
+			Size buttonGap = new Size(reader.ReadNumber(), reader.ReadNumber());
 
 			segments = new BarSegment[SegmentCount];
 			// Each segment reads 16 numbers (8 width/height pairs), so it consumes RectsPerSegment
@@ -334,7 +334,7 @@ namespace DravoTec.WinForms.CategBar
 
 		internal static Rectangle ReadRectangle(ICategoryImageSource reader)
 		{
-			int left = reader.GetCount(), top = reader.GetCount(), right = reader.GetCount(), bottom = reader.GetCount();
+			int left = reader.ReadNumber(), top = reader.ReadNumber(), right = reader.ReadNumber(), bottom = reader.ReadNumber();
 			// The stored values are edge coordinates. E.g. 2,3,10,8 becomes X 2, Y 3, Width 8,
 			// Height 5.
 			return new Rectangle(left, top, right - left, bottom - top);
@@ -361,11 +361,11 @@ namespace DravoTec.WinForms.CategBar
 			internal int LoadLayout(ICategoryImageSource reader, int top, Rectangle[] sourceRects, ref int rectIndex)
 			{
 				index = rectIndex;
-				flags = (SegmentOptions)reader.GetCount();
-				size = new Size(reader.GetCount(), reader.GetCount());
+				flags = (SegmentOptions)reader.ReadNumber();
+				size = new Size(reader.ReadNumber(), reader.ReadNumber());
 				bounds = CategoryBarPainter.ReadRectangle(reader);
 				int width = 0;
-				string sizeList = reader.GetLabel();
+				string sizeList = reader.ReadString();
 				string[] sizes = sizeList.Split(',');
 				int maxHeight = 0;
 				CultureInfo culture = CultureInfo.InvariantCulture;

@@ -9,9 +9,9 @@ namespace DravoTec.WinForms.CategBar
 	internal interface ICategoryImageSource : IDisposable
 	{
 		Bitmap LoadImage (string name);
-		int GetCount ();
-		string GetLabel ();
-		bool HasLabel (string label);
+		int ReadNumber ();
+		string ReadString ();
+		bool OpenData (string name);
 		void Reset ();
 	}
 }

@@ -8,8 +8,8 @@ using System.Globalization;
 namespace DravoTec.WinForms.CategBar
 {
 	/// <summary>
-	/// Reads category images and label records from an embedded resource set; label records are
-	/// base64 strings decoded into a binary stream that GetCount and GetLabel then read in
+	/// Reads category images and data records from an embedded resource set; data records are
+	/// base64 strings decoded into a binary stream that ReadNumber and ReadString then read in
 	/// sequence.
 	/// </summary>
 	internal sealed class ResourceStreamReader: ICategoryImageSource
@@ -53,23 +53,23 @@ namespace DravoTec.WinForms.CategBar
 			return (Bitmap) resources.GetObject(resourceID, true);
 		}// function LoadImage
 
-		int ICategoryImageSource.GetCount()
+		int ICategoryImageSource.ReadNumber()
 		{
-			// Valid only after HasLabel returned true; reads a 16-bit count from the current label
+			// Valid only after OpenData returned true; reads a 16-bit number from the current data
 			// record.
 			return reader.ReadInt16();
-		}// function GetCount
+		}// function ReadNumber
 
-		string ICategoryImageSource.GetLabel()
+		string ICategoryImageSource.ReadString()
 		{
 			return reader.ReadString();
-		}// function GetLabel
+		}// function ReadString
 
 		/// <summary>
 		/// Decodes the named resource into a fresh reader and returns false when the resource is
 		/// absent, leaving any earlier reader in place.
 		/// </summary>
-		bool ICategoryImageSource.HasLabel(string resourceID)
+		bool ICategoryImageSource.OpenData(string resourceID)
 		{
 			string encoded=(string) resources.GetObject(resourceID, true);
 			if(encoded==null) {
@@ -79,7 +79,7 @@ namespace DravoTec.WinForms.CategBar
 			MemoryStream ms=new MemoryStream(data, false);
 			reader=new BinaryReader(ms);
 			return true;
-		}// function HasLabel
+		}// function OpenData
 
 		void ICategoryImageSource.Reset()
 		{
@@ -91,7 +91,7 @@ namespace DravoTec.WinForms.CategBar
 			FreeResources();
 			manager=null;
 			// The resource set is disposed only here, so Reset keeps images loadable while
-			// releasing the label stream.
+			// releasing the data stream.
 			if(resources!=null) {
 				resources.Dispose();
 				resources=null;
