@@ -310,7 +310,7 @@ namespace DravoTec.WinForms.CategBar
 				case UIString.Value: return this.Caption;
 				// The public name has the form "C,<index>"; the third category gives "C,2", and a
 				// category no longer in the collection gives "C,-1".
-				case UIString.PublicName: return "C," + String.Empty + Bar.Categories.IndexOf(this);
+				case UIString.PublicName: return "C," + Bar.Categories.IndexOf(this);
 				default: return null;
 			}
 		}

@@ -995,7 +995,7 @@ namespace DravoTec.WinForms.CategBar
 				painter = value;
 				for (int i = 0; i < cats.Count; ++i)
 				{
-					Category cat = (Category)cats[i];
+					Category cat = cats[i];
 					if (cat.Active && cat.Client != null)
 						cat.Client.Painter = value;
 				}
@@ -1019,7 +1019,7 @@ namespace DravoTec.WinForms.CategBar
 				inu.UpdateColors(Ambient);
 			for (int i = 0; i < cats.Count; ++i)
 			{
-				Category cat = (Category)cats[i];
+				Category cat = cats[i];
 				if (cat.Active)
 					if ((inu = cat.Client as IAmbientNotification) != null)
 						inu.UpdateColors(Ambient);

@@ -5,9 +5,9 @@ namespace DravoTec.WinForms.CategBar
 	internal interface ICategoryNotifier
 	{
 		/// <summary>
-		/// Registers a handler under an integer id; Detach removes the link.
+		/// Runs the handler every interval milliseconds; Detach stops it.
 		/// </summary>
-		void Subscribe (int id, EventHandler handler);
+		void Subscribe (int interval, EventHandler handler);
 		void Detach ();
 	}
 }

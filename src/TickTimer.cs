@@ -14,13 +14,13 @@ namespace DravoTec.WinForms.CategBar
 		{
 		}// constructor
 
-		void ICategoryNotifier.Subscribe(int interval, EventHandler Tick)
+		void ICategoryNotifier.Subscribe(int interval, EventHandler handler)
 		{
 			// A second Subscribe replaces the field without stopping the earlier timer, which
 			// keeps running.
 			timer=new Timer();
 			timer.Interval=interval;
-			timer.Tick+=Tick;
+			timer.Tick+=handler;
 			timer.Enabled=true;
 		}// function Subscribe
 
