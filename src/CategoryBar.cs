@@ -45,7 +45,7 @@ namespace DravoTec.WinForms.CategBar
 		internal IUIPaint uiPaintBig = null;
 		internal IUIPaint uiPaintSmall = null;
 		private Category hotCategory;
-		private Point noPaintOffset;
+		private Point paintOffset;
 		internal IDockableBarMouse mouseListener;
 		private Category lastHit;
 		private int lastHitIndex;
@@ -552,7 +552,7 @@ namespace DravoTec.WinForms.CategBar
 					state &= ~CategoryBarFlags.Dirty;
 			}
 
-			noPaintOffset = r.Location;
+			paintOffset = r.Location;
 			r = InnerRectangle(r);
 			gx = paintInfo.gx;
 			// Paint external rectangle
@@ -620,7 +620,7 @@ namespace DravoTec.WinForms.CategBar
 				clipRegion.Dispose();
 			}
 			// The offset applies only while this paint pass runs.
-			noPaintOffset = new Point(0, 0);
+			paintOffset = new Point(0, 0);
 			return true;
 		}
 

@@ -393,12 +393,12 @@ namespace DravoTec.WinForms.CategBar
 		{
 			OwnerList.RefreshLayout(full, update, force);
 		}
-		protected DetectInfo DetectList(Point pt, CategoryItems list, int top, CategoryPaint paint)
+		protected DetectInfo DetectList(Point pt, CategoryItems list, int firstIndex, CategoryPaint paint)
 		{
 			DetectInfo di = new DetectInfo();
 			// Fills both the hit index and, through out parameters, the item location and the
 			// click kind.
-			di.ItemDetectedIndex = OwnerList.DetectItemAt(pt.X, pt.Y, list, top, paint, out di.ItemLocationIndex, out di.ClickState);
+			di.ItemDetectedIndex = OwnerList.DetectItemAt(pt.X, pt.Y, list, firstIndex, paint, out di.ItemLocationIndex, out di.ClickState);
 			return di;
 		}
 		protected void RecalcPaint (CategoryPaint paint, bool smallImages, bool force)

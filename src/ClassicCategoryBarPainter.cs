@@ -7,7 +7,7 @@ using DravoTec.WinForms.Internal;
 namespace DravoTec.WinForms.CategBar
 {
 	/// <summary>
-	/// Classic tab painter: on construction it saves the bar's gaps, title font and colors, and
+	/// The WinXP tab painter: on construction it saves the bar's gaps, title font and colors, and
 	/// applies its own; RestoreCategoryBar puts them back.
 	/// </summary>
 	internal sealed class ClassicCategoryBarPainter: ICategoryBarPainter, IAmbientNotification
